@@ -1,0 +1,14 @@
+using Newtonsoft.Json.Serialization;
+
+namespace MelreDor
+{
+    public class UnderscoreLowerCasePropertyNameContractResolver : DefaultContractResolver
+    {
+        public UnderscoreLowerCasePropertyNameContractResolver() : base(true) { }
+
+        protected internal override string ResolvePropertyName(string propertyName)
+        {
+            return ServiceUtils.PascalToUnderscoreCase(propertyName);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using Modal;
+using DraleTra;
+
+namespace Telvelix
+{	
+	public class IAPService : IAPMockService
+	{
+	}
+}
