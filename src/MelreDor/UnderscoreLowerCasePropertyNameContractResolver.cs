@@ -4,9 +4,9 @@ namespace MelreDor
 {
     public class UnderscoreLowerCasePropertyNameContractResolver : DefaultContractResolver
     {
-        public UnderscoreLowerCasePropertyNameContractResolver() : base(true) { }
+        public UnderscoreLowerCasePropertyNameContractResolver() : base() { }
 
-        protected internal override string ResolvePropertyName(string propertyName)
+        protected override string ResolvePropertyName(string propertyName)
         {
             return ServiceUtils.PascalToUnderscoreCase(propertyName);
         }

@@ -1,0 +1,8 @@
+namespace MelreDor
+{
+    public enum ServiceMode
+    {
+        Remote,
+        Local
+    }
+}

@@ -1,0 +1,7 @@
+namespace Telvelix
+{
+    public enum IAPInitFailure
+    {
+        Unknown
+    }
+}

@@ -1,0 +1,9 @@
+namespace Telvelix
+{
+    public enum IAPPurchaseFailure
+    {
+        Unknown,
+        AlreadyPurchased,
+        PaymentDeclined
+    }
+}

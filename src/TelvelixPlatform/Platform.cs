@@ -1,0 +1,9 @@
+namespace TelvelixPlatform
+{
+    public enum Platform
+    {
+        Standalone,
+        iOS,
+        Android
+    }
+}

@@ -1,0 +1,71 @@
+// Stand-in for the Unity player's host side: what the example (and the tests) call to
+// build a scene, run frames, feed input and read the screen. Not a Unity API.
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+	public static class EngineHost
+	{
+		/// <summary>Empties the scene and the clock, as a fresh start of the player.</summary>
+		public static void Reset()
+		{
+			Scene.Reset();
+			Time.time = 0;
+			Time.deltaTime = 0;
+			Time.frameCount = 0;
+			GUI.Reset();
+		}
+
+		/// <summary>Keeps the object and its children out of the scene, as a prefab asset.</summary>
+		public static GameObject MakePrefab(GameObject gameObject)
+		{
+			gameObject.inPrefab = true;
+			return gameObject;
+		}
+
+		public static void RunFrames(int count, float deltaTime = 1f / 30f)
+		{
+			for (int i = 0; i < count; i++) Scene.RunFrame(deltaTime);
+		}
+
+		/// <summary>Clicks the GUI button with this label (or, failing that, the first whose label starts with it) in the next frame.</summary>
+		public static bool Click(string label)
+		{
+			GUI.pendingClick = label;
+			Scene.RunFrame(Time.deltaTime > 0 ? Time.deltaTime : 1f / 30f);
+			return GUI.clicked != null;
+		}
+
+		/// <summary>Sends OnApplicationQuit, as Unity does when the application quits.</summary>
+		public static void Quit() => Scene.Quit();
+
+		/// <summary>The renderer stand-in: a text listing of the scene, or of the named objects.</summary>
+		public static string DescribeScene(string name = null)
+		{
+			var text = new StringBuilder();
+			foreach (var g in Scene.Live.Where(g => g.transform.parent == null || name != null))
+				if (name == null || g.name == name) Describe(g, 0, text);
+			if (name == null && GUI.drawn.Count > 0)
+			{
+				text.AppendLine("GUI:");
+				foreach (var label in GUI.drawn) text.AppendLine("  [" + label + "]");
+			}
+			return text.ToString();
+		}
+
+		static void Describe(GameObject g, int depth, StringBuilder text)
+		{
+			var t = g.transform;
+			text.Append(' ', depth * 2).Append(g.name).Append(g.activeSelf ? "" : " (inactive)")
+				.Append(" pos ").Append(t.position).Append(" rot ").Append(t.eulerAngles).Append(" scale ").Append(t.lossyScale);
+			foreach (var c in g.components)
+			{
+				var shows = c.Describe();
+				if (shows != null) text.Append(" | ").Append(shows);
+			}
+			text.AppendLine();
+			foreach (var child in t.children) Describe(child.gameObject, depth + 1, text);
+		}
+	}
+}
