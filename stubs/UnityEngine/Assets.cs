@@ -65,6 +65,7 @@ namespace UnityEngine
 				asset = (Object)Activator.CreateInstance(typeof(T), true);
 				using (var reader = new StringReader(File.ReadAllText(file + ".json")))
 					serializer.Populate(reader, asset);
+				FillMissing(asset);
 			}
 			if (asset == null) return null;
 			asset.name = System.IO.Path.GetFileName(path);
@@ -72,16 +73,37 @@ namespace UnityEngine
 			return (T)asset;
 		}
 
+		static IEnumerable<FieldInfo> SerializedFields(Type type)
+		{
+			for (var t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+						yield return f;
+		}
+
+		/// <summary>As Unity's serializer, a string, array or serializable class that the data leaves out is empty, never null.</summary>
+		static void FillMissing(object target)
+		{
+			foreach (var f in SerializedFields(target.GetType()))
+			{
+				var type = f.FieldType;
+				var value = f.GetValue(target);
+				if (value == null && type == typeof(string)) f.SetValue(target, "");
+				else if (value == null && type.IsArray) f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+				else if (value == null && type.IsClass && type.IsSerializable && !typeof(Object).IsAssignableFrom(type)) f.SetValue(target, Activator.CreateInstance(type, true));
+				value = f.GetValue(target);
+				if (value is Array array)
+					foreach (var item in array)
+						if (item != null && item.GetType().IsClass && item.GetType().IsSerializable && !(item is string)) FillMissing(item);
+				if (value != null && value.GetType().IsClass && value.GetType().IsSerializable && !(value is string) && !(value is Array) && !(value is Object)) FillMissing(value);
+			}
+		}
+
 		class SerializedFieldsResolver : DefaultContractResolver
 		{
 			protected override List<MemberInfo> GetSerializableMembers(Type objectType)
 			{
-				var members = new List<MemberInfo>();
-				for (var t = objectType; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
-					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (!f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
-							members.Add(f);
-				return members;
+				return new List<MemberInfo>(SerializedFields(objectType));
 			}
 
 			protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
