@@ -15,6 +15,8 @@ namespace UnityEngine
 			Time.deltaTime = 0;
 			Time.frameCount = 0;
 			GUI.Reset();
+			Input.touches.Clear();
+			Input.keysDown.Clear();
 		}
 
 		/// <summary>Keeps the object and its children out of the scene, as a prefab asset.</summary>
@@ -35,6 +37,51 @@ namespace UnityEngine
 			GUI.pendingClick = label;
 			Scene.RunFrame(Time.deltaTime > 0 ? Time.deltaTime : 1f / 30f);
 			return GUI.clicked != null;
+		}
+
+		/// <summary>Runs one frame with this one touch on the screen.</summary>
+		public static void TouchFrame(Vector2 screenPosition, TouchPhase phase, Vector2 delta = default)
+		{
+			Input.touches.Add(new Touch { fingerId = 0, position = screenPosition, deltaPosition = delta, phase = phase });
+			RunFrames(1);
+			Input.touches.Clear();
+		}
+
+		/// <summary>Where an object stands on the screen, through the main camera.</summary>
+		public static Vector2 ScreenPointOf(GameObject gameObject) => Camera.main.WorldToScreenPoint(gameObject.transform.position);
+
+		public static GameObject Find(string name) => Scene.Live.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+
+		/// <summary>A quick tap: the finger goes down on the object in one frame and up in the next.</summary>
+		public static void Tap(GameObject gameObject)
+		{
+			var p = ScreenPointOf(gameObject);
+			TouchFrame(p, TouchPhase.Began);
+			TouchFrame(p, TouchPhase.Ended);
+		}
+
+		/// <summary>Holds the object, moves the finger to the world point over some frames, and lets go.</summary>
+		public static void Drag(GameObject gameObject, Vector2 worldTarget, int moveFrames = 10)
+		{
+			var from = ScreenPointOf(gameObject);
+			Vector2 to = Camera.main.WorldToScreenPoint(worldTarget);
+			TouchFrame(from, TouchPhase.Began);
+			var last = from;
+			for (int i = 1; i <= moveFrames; i++)
+			{
+				var p = from + (to - from) * ((float)i / moveFrames);
+				TouchFrame(p, TouchPhase.Moved, p - last);
+				last = p;
+			}
+			TouchFrame(to, TouchPhase.Ended);
+		}
+
+		/// <summary>Presses a key for one frame.</summary>
+		public static void PressKey(KeyCode key)
+		{
+			Input.keysDown.Add(key);
+			RunFrames(1);
+			Input.keysDown.Clear();
 		}
 
 		/// <summary>Sends OnApplicationQuit, as Unity does when the application quits.</summary>

@@ -118,6 +118,12 @@ namespace UnityEngine
 			return coroutine;
 		}
 
+		public void StopCoroutine(Coroutine routine)
+		{
+			routine.done = true;
+			coroutines.Remove(routine);
+		}
+
 		public void StopAllCoroutines()
 		{
 			foreach (var c in coroutines) c.done = true;
