@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 
 namespace Example
@@ -14,6 +15,9 @@ namespace Example
 				case "iap":
 					BuildIap();
 					break;
+				case "platform":
+					BuildPlatform();
+					break;
 				default:
 					throw new ArgumentException("unknown scene " + scene);
 			}
@@ -25,6 +29,20 @@ namespace Example
 			go.SetActive(false);
 			go.AddComponent<Telvelix.TelvelixIAPTestBehaviour>();
 			go.SetActive(true);
+		}
+
+		/// <summary>Two objects with DisableBasedOnPlatform, its field set to Android on one and iOS on the other.</summary>
+		static void BuildPlatform()
+		{
+			foreach (var platform in new[] { "Android", "iOS" })
+			{
+				var go = new GameObject(platform + " only");
+				go.SetActive(false);
+				var component = go.AddComponent<DisableBasedOnPlatform>();
+				var field = typeof(DisableBasedOnPlatform).GetField("keepEnabledOn", BindingFlags.Instance | BindingFlags.NonPublic);
+				field.SetValue(component, Enum.Parse(field.FieldType, platform));
+				go.SetActive(true);
+			}
 		}
 	}
 }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
@@ -144,7 +145,9 @@ namespace UnityEngine
 
 	public class AnimationCurve
 	{
-		public Keyframe[] keys { get; set; }
+		Keyframe[] sorted;
+		/// <summary>As Unity's: sorted by time on assignment, and copied each way.</summary>
+		public Keyframe[] keys { get => (Keyframe[])sorted.Clone(); set => sorted = value.OrderBy(k => k.time).ToArray(); }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 	}
 }
