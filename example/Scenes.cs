@@ -18,6 +18,9 @@ namespace Example
 				case "platform":
 					BuildPlatform();
 					break;
+				case "playset":
+					Playset.Build();
+					break;
 				default:
 					throw new ArgumentException("unknown scene " + scene);
 			}

@@ -63,7 +63,7 @@ public class BuildTime
 	public void StopTool(string tool)
 	{
 		ToolTime toolTime = FindOrWarn(tool, toolTimes);
-		toolTime.Stop();
+		toolTime?.Stop();
 	}
 
 	public void StartScene(string scene, string tool)
@@ -79,7 +79,7 @@ public class BuildTime
 		// Stops the tool's overall timer as well as its per-scene entry.
 		StopTool(tool);
 		SceneTime sceneTime = FindOrWarn(scene, sceneTimes);
-		sceneTime.Stop(tool);
+		sceneTime?.Stop(tool);
 	}
 
 	public void Stop()

@@ -21,7 +21,7 @@ public class SceneTime
 	public void Stop(string tool)
 	{
 		ToolTime toolTime = BuildTime.FindOrWarn<ToolTime>(tool, toolTimes);
-		toolTime.Stop();
+		toolTime?.Stop();
 		duration += Timestamp.Now() - startTime;
 	}
 

@@ -78,7 +78,7 @@ namespace Tests
 				timing.StopTool("lightmap");
 				timing.StartScene("Main", "bake");
 				timing.StopScene("Main", "bake");
-				Record.Exception(() => timing.StopTool("never"));
+				timing.StopTool("never");
 				timing.Stop();
 				Debug.Log("after");
 

@@ -20,6 +20,9 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 
+		/// <summary>The folder that PERSISTENT_DATA_PATH names, else the working folder.</summary>
+		public static string persistentDataPath => System.IO.Directory.CreateDirectory(Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") ?? Environment.CurrentDirectory).FullName;
+
 		internal static void Log(object message, LogType type)
 		{
 			string text = message?.ToString() ?? "Null";

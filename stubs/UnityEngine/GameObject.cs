@@ -55,6 +55,33 @@ namespace UnityEngine
 			return default;
 		}
 
+		public T GetComponentInParent<T>()
+		{
+			for (var t = transform; t != null; t = t.parent)
+			{
+				var found = t.gameObject.GetComponent<T>();
+				if (found != null) return found;
+			}
+			return default;
+		}
+
+		public T[] GetComponentsInChildren<T>()
+		{
+			var found = new List<T>();
+			foreach (var c in components)
+				if (c is T t) found.Add(t);
+			foreach (var child in transform.children)
+				found.AddRange(child.gameObject.GetComponentsInChildren<T>());
+			return found.ToArray();
+		}
+
+		/// <summary>Calls the named method on every MonoBehaviour of this object, private ones too.</summary>
+		public void SendMessage(string methodName, SendMessageOptions options)
+		{
+			foreach (var c in components.ToArray())
+				if (c is MonoBehaviour) Scene.Send(c, methodName);
+		}
+
 		public void SetActive(bool value)
 		{
 			if (value == activeSelf) return;
@@ -64,6 +91,8 @@ namespace UnityEngine
 			else if (wasActive && !activeInHierarchy) Scene.Deactivate(this);
 		}
 	}
+
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Component : Object
 	{
@@ -78,6 +107,8 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
+		public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
 
 		internal bool awoken;
 		internal bool started;

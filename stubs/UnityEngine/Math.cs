@@ -120,6 +120,15 @@ namespace UnityEngine
 		public static void InitState(int seed) => random = new System.Random(seed);
 		public static float value => (float)random.NextDouble();
 		public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
+		public static Vector2 insideUnitCircle
+		{
+			get
+			{
+				double angle = random.NextDouble() * 2 * Math.PI, radius = Math.Sqrt(random.NextDouble());
+				return new Vector2((float)(radius * Math.Cos(angle)), (float)(radius * Math.Sin(angle)));
+			}
+		}
+
 		public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : random.Next(minInclusive, maxExclusive);
 	}
 }

@@ -37,6 +37,10 @@ namespace UnityEngine
 			if (!IsDead(obj)) Scene.QueueDestroy(obj);
 		}
 
+		/// <summary>The live objects of this type in the scene: the active ones, or all.</summary>
+		public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object =>
+			System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OfType<T>(System.Linq.Enumerable.SelectMany(Scene.Live, g => includeInactive || g.activeInHierarchy ? g.components : new List<Component>())));
+
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			if (original is GameObject go)

@@ -16,8 +16,14 @@ namespace UnityEngine
 
 		internal static IEnumerable<GameObject> Live => all.Where(g => !g.destroyed && !g.IsPrefab).ToList();
 
+		/// <summary>Ends every object as when the player stops: OnDisable, then OnDestroy.</summary>
 		internal static void Reset()
 		{
+			foreach (var g in Live.Where(g => g.transform.parent == null))
+			{
+				if (g.activeInHierarchy) Deactivate(g);
+				DestroyTree(g);
+			}
 			all.Clear();
 			toDestroy.Clear();
 		}

@@ -21,6 +21,7 @@ namespace UnityEngine
 
 		public Transform root => _parent == null ? this : _parent.root;
 		public int childCount => children.Count;
+		public bool IsChildOf(Transform ancestor) => this == ancestor || (_parent != null && _parent.IsChildOf(ancestor));
 		public Transform GetChild(int index) => children[index];
 
 		public void SetParent(Transform newParent) => SetParent(newParent, true);

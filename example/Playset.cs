@@ -1,0 +1,137 @@
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Video;
+
+namespace Example
+{
+	/// <summary>
+	/// The playset scene: a TV with two discs, a dishwasher with things inside, a washing machine
+	/// with contents, on a floor. Each saved thing has a SaveState named by its scene ID.
+	/// </summary>
+	public static class Playset
+	{
+		public static void Build()
+		{
+			var roots = new[] { new GameObject("Main Camera"), new GameObject("Playset"), new GameObject("Floor") };
+			foreach (var root in roots) root.SetActive(false);
+			var camera = roots[0].AddComponent<Camera>();
+			camera.transform.localPosition = new Vector3(0, 0, -10);
+			roots[1].AddComponent<TouchParserManager>();
+			roots[1].AddComponent<BehaviourUpdater>();
+			roots[1].AddComponent<PlaysetScene>();
+			var floor = Saved<WorldSurface>(roots[2], "floor");
+			Area(floor.gameObject, 0, -4.5f, 20, 1);
+
+			BuildTv(floor.transform);
+			BuildDishwasher(floor.transform);
+			BuildWashingMachine(floor.transform);
+
+			foreach (var root in roots) root.SetActive(true);
+		}
+
+		static GameObject Child(string name, Transform parent, float x, float y)
+		{
+			var go = new GameObject(name);
+			go.transform.SetParent(parent, false);
+			go.transform.localPosition = new Vector3(x, y, -0.01f);
+			return go;
+		}
+
+		static T Saved<T>(GameObject go, string sceneID) where T : ComponentContainer
+		{
+			go.AddComponent<SaveState>().IDComponent.SceneID = sceneID;
+			return go.AddComponent<T>();
+		}
+
+		static CollisionArea Area(GameObject go, float x, float y, float width, float height)
+		{
+			var area = go.AddComponent<CollisionArea>();
+			area.Offset = new Vector2(x, y);
+			area.Size = new Vector2(width, height);
+			return area;
+		}
+
+		static TouchInputParser Touchable(GameObject go, float width, float height)
+		{
+			go.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
+			return go.AddComponent<TouchInputParser>();
+		}
+
+		static Item Thing(string name, string sceneID, Transform parent, float x, float y)
+		{
+			var go = Child(name, parent, x, y);
+			go.AddComponent<Renderer>();
+			Touchable(go, 0.5f, 0.5f);
+			return Saved<Item>(go, sceneID);
+		}
+
+		static AudioClip Clip(string name)
+		{
+			return new AudioClip { name = name };
+		}
+
+		static void BuildTv(Transform floor)
+		{
+			var tv = Child("TV", floor, -5, 0);
+			tv.AddComponent<Renderer>();
+			var spot = Saved<DiscSpot>(tv, "tv");
+			spot.TappableObject = new TappableObject();
+			spot.DiscArea = Area(tv, 0, 0, 2, 1.5f);
+			spot.EjectSpot = Child("EjectSpot", tv.transform, 1.5f, -0.5f).transform;
+			var screen = Child("Screen", tv.transform, 0, 0.2f);
+			screen.AddComponent<VideoPlayer>();
+			spot.Screen = screen.AddComponent<TvAnimation>();
+			var light = Child("ScreenLight", screen.transform, 0, 0);
+			light.AddComponent<Renderer>().enabled = false;
+			spot.Screen.LightComponent = light.AddComponent<LightSource>();
+			var powerButton = Touchable(Child("PowerButton", tv.transform, 0.8f, -0.9f), 0.3f, 0.3f);
+			typeof(DiscSpot).GetField("extraTouchParser", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(spot, powerButton);
+
+			Thing("Disc A", "disc-a", floor, -2, 0.25f).Attachable.VideoFileName = "TvAnimations/cartoon/cartoon.mp4";
+			Thing("Disc B", "disc-b", floor, -1, 0.25f).Attachable.VideoFileName = "TvAnimations/animals/animals.mp4";
+		}
+
+		static void BuildDishwasher(Transform floor)
+		{
+			var go = Child("Dishwasher", floor, 0, 2.44f);
+			go.AddComponent<Renderer>();
+			go.AddComponent<AudioSource>();
+			Touchable(go, 2, 2);
+			var dishwasher = Saved<DishWasher>(go, "dishwasher");
+			dishwasher.Tappable = new TappableObject();
+			dishwasher.CloseTime = 0.5f;
+			dishwasher.ShimmerSound = new PlayRandomClip { Clips = new[] { Clip("shimmer") } };
+			var shimmer = EngineHost.MakePrefab(new GameObject("Shimmer"));
+			dishwasher.ItemShimmerParticles = shimmer.AddComponent<ParticleSystem>();
+
+			var rack = Child("Rack", go.transform, 0, 0);
+			dishwasher.Contents = Saved<WorldSurface>(rack, "rack");
+			Area(rack, 0, 0, 2, 1);
+			Thing("Plate", "plate", rack.transform, -0.6f, 0);
+			var bowl = Thing("Bowl", "bowl", rack.transform, 0.6f, 0);
+			var inside = Child("BowlInside", bowl.transform, 0, 0);
+			var bowlInside = Saved<Container>(inside, "bowl-inside");
+			Area(inside, 0, 0, 0.4f, 0.2f);
+			bowl.MyContainers.Add(bowlInside);
+			Thing("Spoon", "spoon", inside.transform, 0, 0);
+		}
+
+		static void BuildWashingMachine(Transform floor)
+		{
+			var go = Child("WashingMachine", floor, 5, 0);
+			Touchable(go, 2, 2);
+			var machine = Saved<WashingMachine>(go, "washing-machine");
+			machine.Tappable = new TappableObject();
+			machine.closeOffset = -0.5f;
+			machine.closeTime = 0.5f;
+			machine.closeScale = 0.5f;
+			var body = Child("Body", go.transform, 0, 0);
+			body.AddComponent<Renderer>();
+			machine.ShakeTransform = body.transform;
+			var drum = Child("Drum", go.transform, 0, 0.2f);
+			machine.Contents = Saved<Container>(drum, "drum");
+			Area(drum, 0, 0, 1.2f, 1);
+			Thing("Sock", "sock", drum.transform, 0.4f, 0);
+		}
+	}
+}

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The playset's scene: at start it reads the saved world back and loads each thing it finds
+/// by scene ID; when the application quits it saves the world.
+/// </summary>
+public class PlaysetScene : MonoBehaviour
+{
+	public static PlaysetScene CacheScene { get; private set; }
+
+	public string SaveFileName = "playset.sav";
+
+	private string SavePath
+	{
+		get { return Path.Combine(Application.persistentDataPath, SaveFileName); }
+	}
+
+	void Awake()
+	{
+		CacheScene = this;
+	}
+
+	void Start()
+	{
+		if (File.Exists(SavePath))
+		{
+			LoadWorld();
+		}
+	}
+
+	void OnApplicationQuit()
+	{
+		LifeSerialization.Instance.SaveWorld(SavePath);
+	}
+
+	public SaveState FindBySceneID(string sceneID)
+	{
+		if (string.IsNullOrEmpty(sceneID))
+		{
+			return null;
+		}
+		foreach (var saveState in FindObjectsOfType<SaveState>(true))
+		{
+			if (saveState.IDComponent.SceneID == sceneID)
+			{
+				return saveState;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Each saved object starts with its type's unique ID; the type's static Read reads the rest.
+	/// </summary>
+	private void LoadWorld()
+	{
+		var types = new Dictionary<int, Type>();
+		foreach (var type in typeof(ComponentContainer.SerializableInternalCC).Assembly.GetTypes())
+		{
+			if (typeof(ComponentContainer.SerializableInternalCC).IsAssignableFrom(type) && !type.IsAbstract)
+			{
+				var instance = (ComponentContainer.SerializableInternalCC)Activator.CreateInstance(type);
+				types[instance.GetUniqueID()] = type;
+			}
+		}
+
+		var loaded = new List<ComponentContainer.SerializableInternalCC>();
+		using (var reader = new BinaryReader(File.OpenRead(SavePath)))
+		{
+			int version = reader.ReadInt32();
+			int count = reader.ReadInt32();
+			for (int i = 0; i < count; i++)
+			{
+				var type = types[reader.ReadInt32()];
+				var obj = (ComponentContainer.SerializableInternalCC)Activator.CreateInstance(type);
+				var read = type.GetMethod("Read", BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
+				read.Invoke(null, new object[] { obj, reader, this, false, version });
+				loaded.Add(obj);
+			}
+		}
+
+		foreach (var obj in loaded)
+		{
+			var saveState = FindBySceneID(obj.serializableSaveState.IDComponent.SceneID);
+			if (saveState == null)
+			{
+				continue;
+			}
+			obj.MyCC = saveState.GetComponent<ComponentContainer>();
+			obj.Load();
+		}
+		Debug.Log("Loaded " + loaded.Count + " things from " + SavePath);
+	}
+}
