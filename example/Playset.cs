@@ -6,7 +6,8 @@ namespace Example
 {
 	/// <summary>
 	/// The playset scene: a TV with two discs, a dishwasher with things inside, a washing machine
-	/// with contents, on a floor. Each saved thing has a SaveState named by its scene ID.
+	/// with contents, a dispenser of acorns, a trash bin and a wrapped gift, on a floor. Each
+	/// saved thing has a SaveState named by its scene ID.
 	/// </summary>
 	public static class Playset
 	{
@@ -19,12 +20,20 @@ namespace Example
 			roots[1].AddComponent<TouchParserManager>();
 			roots[1].AddComponent<BehaviourUpdater>();
 			roots[1].AddComponent<PlaysetScene>();
+			var resources = roots[1].AddComponent<ResourcePackageGeneral>();
+			resources.Sfx_Trash = Clip("trash");
+			resources.Sfx_Poof = Clip("poof");
+			resources.Pfx_Confetti = EngineHost.MakePrefab(new GameObject("Confetti"));
+			resources.Pfx_Confetti.AddComponent<ParticleSystem>().playOnAwake = false;
 			var floor = Saved<WorldSurface>(roots[2], "floor");
 			Area(floor.gameObject, 0, -4.5f, 20, 1);
 
 			BuildTv(floor.transform);
 			BuildDishwasher(floor.transform);
 			BuildWashingMachine(floor.transform);
+			BuildDispenser(floor.transform);
+			BuildTrash(floor.transform);
+			BuildGift(floor.transform);
 
 			foreach (var root in roots) root.SetActive(true);
 		}
@@ -59,7 +68,7 @@ namespace Example
 
 		static Item Thing(string name, string sceneID, Transform parent, float x, float y)
 		{
-			var go = Child(name, parent, x, y);
+			var go = parent == null ? new GameObject(name) : Child(name, parent, x, y);
 			go.AddComponent<Renderer>();
 			Touchable(go, 0.5f, 0.5f);
 			return Saved<Item>(go, sceneID);
@@ -132,6 +141,64 @@ namespace Example
 			machine.Contents = Saved<Container>(drum, "drum");
 			Area(drum, 0, 0, 1.2f, 1);
 			Thing("Sock", "sock", drum.transform, 0.4f, 0);
+		}
+	
+		static void SetField(object target, string field, object value)
+		{
+			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+		}
+
+		static void BuildDispenser(Transform floor)
+		{
+			var acorn = Thing("Acorn", "acorn", null, 0, 0);
+			acorn.Tappable.Enabled = true;
+			EngineHost.AddPrefabAsset("Prefabs/Acorn", acorn.gameObject);
+			var poof = EngineHost.MakePrefab(new GameObject("DispensePoof"));
+			poof.AddComponent<ParticleSystem>();
+			poof.AddComponent<ComponentContainer>();
+
+			var go = Child("Dispenser", floor, 8, -2);
+			go.AddComponent<AudioSource>();
+			var slot = Child("Slot", go.transform, 0, 0.5f);
+			slot.AddComponent<WorldSurface>();
+			var lastSlot = Child("LastSlot", go.transform, 0, -0.5f);
+			lastSlot.AddComponent<WorldSurface>();
+			var lid = Child("Lid", go.transform, 0, 0.8f);
+			lid.AddComponent<Renderer>();
+			var dispenser = Saved<Dispenser>(go, "dispenser");
+			dispenser.DispensePrefabReferences = new[] { new TelvelixPrefabReference { TelvelixPrefabGUID = "5f2c0d3e9a8b4c1d8e7f6a5b4c3d2e1f" } };
+			SetField(dispenser, "NumberOfDispenseObjects", 3);
+			SetField(dispenser, "DispenseTransform", slot.transform);
+			SetField(dispenser, "LastItemDispenseTransform", lastSlot.transform);
+			SetField(dispenser, "HideThisOnLastItem", lid);
+			SetField(dispenser, "DispenseParticles", poof);
+			dispenser.OnDispenseSound = new PlayRandomClip { Clips = new[] { Clip("pop") } };
+			dispenser.AutoDispenseArea = Area(Child("AutoArea", go.transform, -1.5f, 0), 0, 0, 1, 1);
+		}
+
+		static void BuildTrash(Transform floor)
+		{
+			var go = Child("Trash", floor, -8, -3.5f);
+			var touch = Touchable(go, 1, 1);
+			var trash = go.AddComponent<Trash>();
+			trash.TouchParser = touch;
+			trash.Surface = new SurfaceCollider { Collider = go.GetComponent<BoxCollider2D>() };
+			trash.OptionalAnimation = go.AddComponent<Animator>();
+		}
+
+		static void BuildGift(Transform floor)
+		{
+			var paper = Thing("WrappingPaper", "wrapping-paper", null, 0, 0);
+			paper.TrashCounter.Enabled = true;
+			EngineHost.MakePrefab(paper.gameObject);
+
+			var gift = Thing("Gift", "gift", floor, 2, -3.75f);
+			gift.Wrapping.Enabled = true;
+			gift.Wrapping.TrashObject = paper.gameObject;
+			var book = Thing("Book", "book", gift.transform, 0, 0);
+			book.gameObject.AddComponent<PlaysetObject>().SurfaceRotation = 10;
+			book.gameObject.SetActive(false);
+			gift.Wrapping.ContainedItem = book.gameObject;
 		}
 	}
 }

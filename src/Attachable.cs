@@ -5,4 +5,13 @@
 public class Attachable : TelvelixComponent
 {
 	public string VideoFileName = string.Empty;
+
+	/// <summary>
+	/// True when the container can't take this item: it is full, or it is part of the item.
+	/// </summary>
+	public bool FailedContainerTest(Container container)
+	{
+		return (container.MaxContent > 0 && container.GetContent().Count >= container.MaxContent)
+			|| (MyTransform != null && container.transform.IsChildOf(MyTransform));
+	}
 }

@@ -40,6 +40,34 @@ public static class CSTransform
 		t.localPosition = p;
 	}
 
+	/// <summary>
+	/// Gives target a look of its own like source's: copies of its mesh and materials, its
+	/// rotation and its scale.
+	/// </summary>
+	public static void MakeVisualCopy(Transform target, Transform source, HideFlags hideFlags)
+	{
+		var sourceFilter = source.GetComponentInChildren<MeshFilter>();
+		if (sourceFilter != null && sourceFilter.sharedMesh != null)
+		{
+			var mesh = Object.Instantiate(sourceFilter.sharedMesh);
+			mesh.hideFlags = hideFlags;
+			target.gameObject.AddComponent<MeshFilter>().sharedMesh = mesh;
+		}
+		var sourceRenderer = source.GetComponentInChildren<Renderer>();
+		if (sourceRenderer != null)
+		{
+			var materials = new Material[sourceRenderer.materials.Length];
+			for (int i = 0; i < materials.Length; i++)
+			{
+				materials[i] = Object.Instantiate(sourceRenderer.materials[i]);
+				materials[i].hideFlags = hideFlags;
+			}
+			target.gameObject.AddComponent<Renderer>().materials = materials;
+		}
+		target.rotation = source.rotation;
+		target.localScale = source.lossyScale;
+	}
+
 	public static void SetLocalEulerAngleZ(this Transform t, float z)
 	{
 		var e = t.localEulerAngles;

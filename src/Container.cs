@@ -15,6 +15,8 @@ public class Container : WorldSurface
 	}
 
 	public ParticleSystem OnRemoveParticles;
+	/// <summary>How many items it holds at most; 0 for no limit.</summary>
+	public int MaxContent;
 
 	public EnabledState UseOnRemoveParticles { get; set; }
 	public List<Item> ContentReceivingParticles { get; set; } = new List<Item>();

@@ -53,6 +53,20 @@ public class DepthSorter
 		}
 	}
 
+	public SortArea SortArea
+	{
+		get { return new SortArea(owner.transform); }
+	}
+
+	/// <summary>
+	/// Sorts the thing with the world's base, standing on nothing.
+	/// </summary>
+	public void OverrideAddToBaseDepthHandlers()
+	{
+		DetachFromParentDepthSorter();
+		owner.transform.SetParent(null);
+	}
+
 	/// <summary>
 	/// Puts the things attached on top of this one in front of it again, each a step nearer
 	/// the camera than what it stands on.

@@ -2,21 +2,50 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A thing that can be picked up: held, it follows the touch; let go, it lands on what is
-/// under it.
+/// A thing that can be picked up: moved, it follows the touch and, let go, lands on what is
+/// under it; tapped, a wrapped one unwraps. Its first touch tells the dispenser it came from.
 /// </summary>
 public class Item : ComponentContainer
 {
+	private const float TAP_TIME = 0.2f;
+
 	public Attachable Attachable = new Attachable();
+	public TappableObject Tappable = new TappableObject();
+	public TappableObject StatelessTappable = new TappableObject();
+	public TappableObject StepTappable = new TappableObject();
+	public LiquidHolder LiquidHolder = new LiquidHolder();
+	public WrappingTrashCounter TrashCounter = new WrappingTrashCounter();
+	public DispensedItem DispensedComponent = new DispensedItem();
+	public Wrapping Wrapping = new Wrapping();
 	public List<Container> MyContainers = new List<Container>();
 
 	public TouchInputParser TouchParser { get; private set; }
 
+	public SaveState MySaveState
+	{
+		get { return GetComponent<SaveState>(); }
+	}
+
+	public HoldSpot HeldBy
+	{
+		get { return transform.parent != null ? transform.parent.GetComponent<HoldSpot>() : null; }
+	}
+
 	private Vector2 grabOffset;
+	private bool pickedUp;
+	private bool touched;
+	private bool started;
 
 	protected override void Awake()
 	{
 		MyComponents.Add(Attachable);
+		MyComponents.Add(Tappable);
+		MyComponents.Add(StatelessTappable);
+		MyComponents.Add(StepTappable);
+		MyComponents.Add(LiquidHolder);
+		MyComponents.Add(TrashCounter);
+		MyComponents.Add(DispensedComponent);
+		MyComponents.Add(Wrapping);
 		base.Awake();
 		TouchParser = GetComponent<TouchInputParser>();
 	}
@@ -24,8 +53,11 @@ public class Item : ComponentContainer
 	protected override void OnEnable()
 	{
 		base.OnEnable();
+		BehaviourUpdater.UpdateBehaviours.Add(this);
+		TrashCounter.OnEnable();
 		if (TouchParser != null)
 		{
+			Tappable.OnEnable(TouchParser);
 			TouchParser.OnHold += OnHold;
 			TouchParser.OnMove += OnMove;
 			TouchParser.OnRelease += OnRelease;
@@ -36,8 +68,11 @@ public class Item : ComponentContainer
 	protected override void OnDisable()
 	{
 		base.OnDisable();
+		BehaviourUpdater.UpdateBehaviours.Remove(this);
+		TrashCounter.OnDisable();
 		if (TouchParser != null)
 		{
+			Tappable.OnDisable();
 			TouchParser.OnHold -= OnHold;
 			TouchParser.OnMove -= OnMove;
 			TouchParser.OnRelease -= OnRelease;
@@ -45,22 +80,68 @@ public class Item : ComponentContainer
 		}
 	}
 
+	protected override void Start()
+	{
+		if (started)
+		{
+			return;
+		}
+		started = true;
+		base.Start();
+		Tappable.Start();
+	}
+
+	/// <summary>
+	/// Starts the item now, for code that uses it before its first frame.
+	/// </summary>
+	public void PublicStart()
+	{
+		Start();
+	}
+
+	public override void ManagedUpdate()
+	{
+		base.ManagedUpdate();
+		Tappable.Update(Time.deltaTime);
+		Wrapping.Update();
+	}
+
 	private void OnHold(TouchParserManager.VTouch touch, bool insideTouchArea)
 	{
 		grabOffset = (Vector2)transform.position - touch.Position;
-		DepthSorting.DetachFromParentDepthSorter();
+		if (!touched)
+		{
+			touched = true;
+			DispensedComponent.OnFirstTouch();
+			Tappable.MyEnabled = true;
+			StatelessTappable.MyEnabled = true;
+			StepTappable.MyEnabled = true;
+		}
 	}
 
 	private void OnMove(TouchParserManager.VTouch touch, bool insideTouchArea)
 	{
+		if (!pickedUp)
+		{
+			pickedUp = true;
+			DepthSorting.DetachFromParentDepthSorter();
+		}
 		var position = touch.Position + grabOffset;
 		transform.position = new Vector3(position.x, position.y, transform.position.z);
 	}
 
 	private void OnRelease(TouchParserManager.VTouch touch, bool insideTouchArea)
 	{
-		OnMove(touch, insideTouchArea);
-		BoxCastDown();
+		if (pickedUp)
+		{
+			OnMove(touch, insideTouchArea);
+			pickedUp = false;
+			BoxCastDown();
+		}
+		else if (touch.HoldTime < TAP_TIME)
+		{
+			Wrapping.UnWrap();
+		}
 	}
 
 	public void SetRendererEnabled(bool enabled)
@@ -72,13 +153,35 @@ public class Item : ComponentContainer
 	}
 
 	/// <summary>
-	/// Lands the item on what is under it: an area that holds its position takes it where it
-	/// is (the one nearest the camera first), else the highest area below it takes it on top.
-	/// The container that owns the area receives it; a disabled container takes nothing.
+	/// Lands the item on what is under it. A trash bin under it (the highest first) eats it: a
+	/// copy flies in and the item is gone. Else an area that holds its position takes it where
+	/// it is (the one nearest the camera first), or the highest area below it takes it on top;
+	/// the container that owns the area receives it, unless it is disabled or fails the item's
+	/// container test. An item with a container that lands in a dispenser's area is filled.
 	/// </summary>
 	public void BoxCastDown()
 	{
 		Vector2 position = transform.position;
+
+		var hits = new List<HitTrashSurface>();
+		foreach (var trash in Trash.AllTrashSpots)
+		{
+			var collider = trash.Surface.Collider;
+			if (collider != null && collider.enabled && (collider.OverlapPoint(position) || collider.OverlapPoint(position - new Vector2(0, trash.MaxDropDistance))))
+			{
+				hits.Add(new HitTrashSurface { Collider = collider, Point = trash.transform.position, TrashComponent = trash });
+			}
+		}
+		if (hits.Count > 0)
+		{
+			hits.Sort();
+			var eater = hits[0].TrashComponent;
+			TemporaryFlyingObject.ArcCopyToTrash(transform, eater.transform, eater.FlyTime);
+			eater.Ate(this, eater.FlyTime);
+			Destroy(gameObject);
+			return;
+		}
+
 		CollisionArea best = null;
 		float bestScore = float.MinValue;
 		foreach (var area in FindObjectsOfType<CollisionArea>())
@@ -88,19 +191,16 @@ public class Item : ComponentContainer
 				continue;
 			}
 			var container = area.GetComponentInParent<Container>();
-			if (area.GetComponentInParent<ComponentContainer>() == null || (container != null && !container.IsEnabled))
+			if (area.GetComponentInParent<ComponentContainer>() == null || (container != null && (!container.IsEnabled || Attachable.FailedContainerTest(container))))
 			{
 				continue;
 			}
 			float top = area.Center.y + area.HalfSize.y;
 			float score = area.Contains(position) ? 1e6f - area.transform.position.z : top;
-			if (top <= position.y + 1e-4f || area.Contains(position))
+			if ((top <= position.y + 1e-4f || area.Contains(position)) && score > bestScore)
 			{
-				if (score > bestScore)
-				{
-					best = area;
-					bestScore = score;
-				}
+				best = area;
+				bestScore = score;
 			}
 		}
 		if (best == null)
@@ -112,5 +212,13 @@ public class Item : ComponentContainer
 			CSTransform.SetY(transform, best.Center.y + best.HalfSize.y);
 		}
 		DepthSorting.AttachToParentDepthSorter(best.GetComponentInParent<ComponentContainer>().transform);
+
+		foreach (var dispenser in new List<Dispenser>(Dispenser.AllDispensers))
+		{
+			if (MyContainers.Count > 0 && dispenser.AutoDispenseArea.Contains(transform.position))
+			{
+				dispenser.DispenseAndRelease(MyContainers[0]);
+			}
+		}
 	}
 }

@@ -15,6 +15,14 @@ public class LifeSerialization
 
 	private BinaryWriter writer;
 
+	/// <summary>
+	/// The prefab at a path of the content bundle, which the game reads through Resources.
+	/// </summary>
+	public static GameObject LoadFromBundle(string path)
+	{
+		return Resources.Load<GameObject>(path);
+	}
+
 	public void WriteInt(int value)
 	{
 		writer.Write(value);

@@ -37,6 +37,36 @@ public class PlaysetScene : MonoBehaviour
 		LifeSerialization.Instance.SaveWorld(SavePath);
 	}
 
+	private Dictionary<int, ComponentContainer.SerializableInternalCC> activeStates;
+
+	/// <summary>
+	/// The saved state of each thing in the world by its ID: what the last load read, and any
+	/// active thing not yet in it, saved now.
+	/// </summary>
+	public Dictionary<int, ComponentContainer.SerializableInternalCC> GetOrPopulateActiveStateDict()
+	{
+		if (activeStates == null)
+		{
+			activeStates = new Dictionary<int, ComponentContainer.SerializableInternalCC>();
+		}
+		foreach (var saveState in FindObjectsOfType<SaveState>())
+		{
+			if (!activeStates.ContainsKey(saveState.MyID))
+			{
+				var serializable = saveState.GetComponent<ComponentContainer>().ConstructSerializableObject();
+				serializable.MyCC = saveState.GetComponent<ComponentContainer>();
+				serializable.Save();
+				activeStates[saveState.MyID] = serializable;
+			}
+		}
+		return activeStates;
+	}
+
+	public bool RemoveFromActiveDict(int hash)
+	{
+		return GetOrPopulateActiveStateDict().Remove(hash);
+	}
+
 	public SaveState FindBySceneID(string sceneID)
 	{
 		if (string.IsNullOrEmpty(sceneID))
@@ -83,6 +113,11 @@ public class PlaysetScene : MonoBehaviour
 			}
 		}
 
+		activeStates = new Dictionary<int, ComponentContainer.SerializableInternalCC>();
+		foreach (var obj in loaded)
+		{
+			activeStates[obj.serializableSaveState.MyID] = obj;
+		}
 		foreach (var obj in loaded)
 		{
 			var saveState = FindBySceneID(obj.serializableSaveState.IDComponent.SceneID);

@@ -12,6 +12,21 @@ public static class UnityExtensions
 	}
 
 	/// <summary>
+	/// A new copy of the prefab with a scene ID of its own, made from the prefab's GUID (or its
+	/// name), so that it is saved apart from every other copy.
+	/// </summary>
+	public static Object SpawnUnique(this Component c, GameObject prefab, Vector3 position, Quaternion rotation, string guid)
+	{
+		GameObject spawned = Object.Instantiate(prefab, position, rotation);
+		var saveState = spawned.GetComponent<SaveState>();
+		if (saveState != null)
+		{
+			saveState.IDComponent.SceneID = (guid ?? prefab.name) + "/" + System.Guid.NewGuid().ToString("N");
+		}
+		return spawned;
+	}
+
+	/// <summary>
 	/// The component of type T on the same object; a missing one is logged as an error.
 	/// </summary>
 	public static T GetSafeComponent<T>(this Component c)

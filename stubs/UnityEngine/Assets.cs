@@ -47,7 +47,7 @@ namespace UnityEngine
 	/// <summary>A ScriptableObject is PATH.json, filled as Unity's serializer fills fields; a TextAsset is PATH.bytes.</summary>
 	public static class Resources
 	{
-		static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
+		internal static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
 		static readonly JsonSerializer serializer = JsonSerializer.Create(new JsonSerializerSettings
 		{
 			ContractResolver = new SerializedFieldsResolver(),
@@ -105,6 +105,15 @@ namespace UnityEngine
 			protected override List<MemberInfo> GetSerializableMembers(Type objectType)
 			{
 				return new List<MemberInfo>(SerializedFields(objectType));
+			}
+
+			/// <summary>A callback receiver is read as an object of fields, then told, as Unity's serializer does.</summary>
+			protected override JsonContract CreateContract(Type objectType)
+			{
+				if (!typeof(ISerializationCallbackReceiver).IsAssignableFrom(objectType)) return base.CreateContract(objectType);
+				var contract = CreateObjectContract(objectType);
+				contract.OnDeserializedCallbacks.Add((o, context) => ((ISerializationCallbackReceiver)o).OnAfterDeserialize());
+				return contract;
 			}
 
 			protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)

@@ -26,6 +26,9 @@ namespace UnityEngine
 			return gameObject;
 		}
 
+		/// <summary>Puts a prefab in the Resources folder stand-in, so Resources.Load finds it by path.</summary>
+		public static void AddPrefabAsset(string path, GameObject prefab) => Resources.loaded[(path, typeof(GameObject))] = MakePrefab(prefab);
+
 		public static void RunFrames(int count, float deltaTime = 1f / 30f)
 		{
 			for (int i = 0; i < count; i++) Scene.RunFrame(deltaTime);

@@ -10,6 +10,7 @@ namespace UnityEngine
 	public class Object
 	{
 		public string name { get; set; }
+		public HideFlags hideFlags { get; set; }
 		internal bool destroyed;
 
 		static bool IsDead(Object o) => ReferenceEquals(o, null) || o.destroyed;
