@@ -78,6 +78,11 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+		public T GetComponentInParent<T>()
+		{
+			var own = GetComponent<T>();
+			return own != null || transform.parent == null ? own : transform.parent.GetComponentInParent<T>();
+		}
 
 		internal bool awoken;
 		internal bool started;

@@ -128,6 +128,7 @@ namespace UnityEngine
 					if (g.activeInHierarchy) Deactivate(g);
 					DestroyTree(g);
 					g.transform.parent?.children.Remove(g.transform);
+					g.transform.parent?.ChildrenChanged();
 				}
 				else if (obj is Component c)
 				{

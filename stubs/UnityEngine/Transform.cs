@@ -32,8 +32,10 @@ namespace UnityEngine
 			Quaternion worldRotation = rotation;
 			bool wasActive = gameObject.activeInHierarchy;
 			_parent?.children.Remove(this);
+			_parent?.ChildrenChanged();
 			_parent = newParent;
 			newParent?.children.Add(this);
+			newParent?.ChildrenChanged();
 			if (worldPositionStays)
 			{
 				position = worldPosition;
@@ -44,6 +46,14 @@ namespace UnityEngine
 			bool isActive = gameObject.activeInHierarchy;
 			if (!wasActive && isActive) Scene.Activate(gameObject);
 			else if (wasActive && !isActive) Scene.Deactivate(gameObject);
+		}
+
+		/// <summary>Sends OnTransformChildrenChanged to the awoken components of an active object, as Unity does.</summary>
+		internal void ChildrenChanged()
+		{
+			if (gameObject.activeInHierarchy)
+				foreach (var c in gameObject.components.ToArray())
+					if (c.awoken) Scene.Send(c, "OnTransformChildrenChanged");
 		}
 
 		static float Div(float a, float b) => b == 0 ? 0 : a / b;
