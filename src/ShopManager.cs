@@ -408,6 +408,7 @@ public class ShopManager : CountedMonoBehaviour, ITelvelixButtonListener
         var redeemMessageView = InstantiateBlockFromPrefab(redeemMessagePrefab);
         var shopRedeemMessage = redeemMessageView.transform.GetComponent<ShopRedeemMessage>();
         shopRedeemMessage.ShowMessage("SHOP_REDEEM_MESSAGE_NO_LIFE_APPS");
+        PlayerPrefs.SetInt("shop_redeem_message_shown_count", PlayerPrefs.GetInt("shop_redeem_message_shown_count", 0) + 1);
     }
 
     private void ShowStartView(LandingPageViewStackData viewStackData)

@@ -24,7 +24,7 @@ namespace Tests
 		public void StoreScreenListsEveryProductWithItsPrice()
 		{
 			Start();
-			Assert.Equal(new[] { "Buy pack_farm: $2.99", "Buy coins_100: $0.99", "Buy hat_gold: 30 poops", "Buy pack_city: $5.99" }, Buttons());
+			Assert.Equal(new[] { "Buy pack_farm: $2.99", "Buy coins_100: $0.99", "Buy hat_gold: 30 poops", "Buy pack_city: $5.99", "Buy pack_stable: $2.99", "Buy pack_cafe: $2.99", "Buy pack_school: $2.99" }, Buttons());
 
 			SetCulture("sv-SE");
 			EngineHost.RunFrames(1);

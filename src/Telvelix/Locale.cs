@@ -1,4 +1,7 @@
 using System.Globalization;
+using System.Text;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
 
 namespace Telvelix
 {
@@ -11,6 +14,18 @@ namespace Telvelix
         {
             string name = CultureInfo.CurrentCulture.Name;
             return string.IsNullOrEmpty(name) ? "en-US" : name;
+        }
+
+        /// <summary>
+        /// The text for key in the device's language (Resources/Data/Localization/LANGUAGE.bytes),
+        /// else in English, else the key itself. The comment is for translators.
+        /// </summary>
+        public static string GetLocalizedString(string key, string comment)
+        {
+            var strings = Resources.Load<TextAsset>("Data/Localization/" + GetLocale().Split('-')[0])
+                ?? Resources.Load<TextAsset>("Data/Localization/en");
+            var text = JObject.Parse(Encoding.UTF8.GetString(strings.bytes))[key];
+            return text == null ? key : (string)text;
         }
     }
 }

@@ -1,0 +1,4 @@
+public interface ITelvelixButtonListener
+{
+	void ButtonTapped(TelvelixButton button);
+}

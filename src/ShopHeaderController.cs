@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The header above the shop's scroll view.
+/// </summary>
+public class ShopHeaderController : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+public enum ViewType
+{
+	LandingPage,
+	Category,
+	Details,
+}
