@@ -14,7 +14,7 @@ namespace Example
 		{
 			if (args.Length != 1)
 			{
-				Console.Error.WriteLine("usage: example SCENE   (scenes: iap)");
+				Console.Error.WriteLine("usage: example SCENE   (scenes: iap, shop)");
 				return 2;
 			}
 			Scenes.Build(args[0]);

@@ -14,6 +14,9 @@ namespace Example
 				case "iap":
 					BuildIap();
 					break;
+				case "shop":
+					ShopScene.BuildShop();
+					break;
 				default:
 					throw new ArgumentException("unknown scene " + scene);
 			}
