@@ -21,6 +21,9 @@ namespace Example
 				case "playset":
 					Playset.Build();
 					break;
+				case "shop":
+					ShopScene.BuildShop();
+					break;
 				default:
 					throw new ArgumentException("unknown scene " + scene);
 			}

@@ -25,8 +25,9 @@ namespace Tests
 
 		static GameObject Find(string name) => EngineHost.Find(name) ?? UnityEngine.Object.FindObjectsOfType<Transform>(true).First(t => t.name == name).gameObject;
 		static T Get<T>(string name) => Find(name).GetComponent<T>();
-		static void Tap(string name) => EngineHost.Tap(Find(name));
-		static void Drag(string name, float x, float y) => EngineHost.Drag(Find(name), new Vector2(x, y));
+		// Each runs two frames more, for a video asked to play to prepare and start.
+		static void Tap(string name) { EngineHost.Tap(Find(name)); EngineHost.RunFrames(2); }
+		static void Drag(string name, float x, float y) { EngineHost.Drag(Find(name), new Vector2(x, y)); EngineHost.RunFrames(2); }
 		static VideoPlayer Screen => Get<VideoPlayer>("Screen");
 		static bool Shows(string name) => Find(name).GetComponent<Renderer>().enabled;
 
@@ -77,7 +78,7 @@ namespace Tests
 			var dishwasher = Find("Dishwasher").transform;
 			Tap("Dishwasher");
 			Assert.True(Get<TouchInputParser>("Dishwasher").TouchBusy);
-			EngineHost.RunFrames(20);
+			EngineHost.RunFrames(18);
 			Assert.Equal(0.18f, dishwasher.localPosition.y, 1);
 			Assert.False(Get<TouchInputParser>("Dishwasher").TouchBusy);
 			Assert.Contains(Enumerable.Range(0, 3), _ => { EngineHost.RunFrames(1); return dishwasher.localEulerAngles.z % 360 > 0.01f; });
@@ -96,7 +97,7 @@ namespace Tests
 			Start();
 			var drum = Find("Drum").transform;
 			var rest = Find("Body").transform.localPosition;
-			Tap("WashingMachine");
+			EngineHost.Tap(Find("WashingMachine"));
 			EngineHost.RunFrames(6); // 7 frames of 0.5 s into the move
 			double t = Cubic.EaseIn(7 / 30.0, 0, 1, 0.5);
 			Assert.Equal(1 - 0.5 * t, drum.localScale.x, 3);
