@@ -104,7 +104,6 @@ namespace Example
 		{
 			var go = Child("Dishwasher", floor, 0, 2.44f);
 			go.AddComponent<Renderer>();
-			go.AddComponent<AudioSource>();
 			Touchable(go, 2, 2);
 			var dishwasher = Saved<DishWasher>(go, "dishwasher");
 			dishwasher.Tappable = new TappableObject();
@@ -122,7 +121,7 @@ namespace Example
 			var bowlInside = Saved<Container>(inside, "bowl-inside");
 			Area(inside, 0, 0, 0.4f, 0.2f);
 			bowl.MyContainers.Add(bowlInside);
-			Thing("Spoon", "spoon", inside.transform, 0, 0);
+			Thing("Spoon", "spoon", inside.transform, 0.3f, 0);
 		}
 
 		static void BuildWashingMachine(Transform floor)
@@ -158,7 +157,6 @@ namespace Example
 			poof.AddComponent<ComponentContainer>();
 
 			var go = Child("Dispenser", floor, 8, -2);
-			go.AddComponent<AudioSource>();
 			var slot = Child("Slot", go.transform, 0, 0.5f);
 			slot.AddComponent<WorldSurface>();
 			var lastSlot = Child("LastSlot", go.transform, 0, -0.5f);

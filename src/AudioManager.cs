@@ -23,6 +23,7 @@ public static class AudioManager
 			return;
 		}
 		Playing.Add(p);
+		Debug.Log("Playing sound " + p.Clip.name);
 	}
 
 	public static void Stop(AudioParams p)

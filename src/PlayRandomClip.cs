@@ -1,33 +1,35 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Plays one of its clips, a random one unless an index is given, through the owner's AudioSource.
+/// Plays one of its clips, a random one unless an index is given, at its owner; OnDisable stops
+/// what it played.
 /// </summary>
 [System.Serializable]
 public class PlayRandomClip : TelvelixComponent
 {
 	public AudioClip[] Clips = new AudioClip[0];
 
-	private AudioSource Source
-	{
-		get { return MyTransform != null ? MyTransform.GetComponent<AudioSource>() : null; }
-	}
+	[System.NonSerialized]
+	private readonly List<AudioParams> played = new List<AudioParams>();
 
 	public void Play(int index = -1)
 	{
-		if (Clips.Length == 0 || Source == null)
+		if (Clips.Length == 0)
 		{
 			return;
 		}
-		Source.clip = Clips[index >= 0 ? index : Random.Range(0, Clips.Length)];
-		Source.Play();
+		var audioParams = AudioParams.Create(Clips[index >= 0 ? index : Random.Range(0, Clips.Length)], MyTransform);
+		played.Add(audioParams);
+		AudioManager.Play(audioParams);
 	}
 
 	public void OnDisable()
 	{
-		if (Source != null)
+		foreach (var audioParams in played)
 		{
-			Source.Stop();
+			AudioManager.Stop(audioParams);
 		}
+		played.Clear();
 	}
 }

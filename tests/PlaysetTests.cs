@@ -88,7 +88,7 @@ namespace Tests
 			Assert.Equal(2.44f, dishwasher.localPosition.y, 2);
 			foreach (var thing in new[] { "Plate", "Bowl", "Spoon" })
 				Assert.True(Find(thing).transform.GetChild(Find(thing).transform.childCount - 1).GetComponent<ParticleSystem>().isPlaying, thing);
-			Assert.Equal("shimmer", Get<AudioSource>("Dishwasher").clip.name);
+			Assert.Contains(AudioManager.Playing, p => p.Clip.name == "shimmer" && p.FollowTransform == dishwasher);
 		}
 
 		[Fact]

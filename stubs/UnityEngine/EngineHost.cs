@@ -53,7 +53,10 @@ namespace UnityEngine
 		/// <summary>Where an object stands on the screen, through the main camera.</summary>
 		public static Vector2 ScreenPointOf(GameObject gameObject) => Camera.main.WorldToScreenPoint(gameObject.transform.position);
 
-		public static GameObject Find(string name) => Scene.Live.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+		/// <summary>The first active object with this name, or with this path's end ("Slot/Acorn").</summary>
+		public static GameObject Find(string name) => Scene.Live.FirstOrDefault(g => g.activeInHierarchy && (g.name == name || PathOf(g.transform).EndsWith("/" + name)));
+
+		static string PathOf(Transform t) => (t.parent == null ? "" : PathOf(t.parent)) + "/" + t.gameObject.name;
 
 		/// <summary>A quick tap: the finger goes down on the object in one frame and up in the next.</summary>
 		public static void Tap(GameObject gameObject)
