@@ -6,7 +6,8 @@ namespace Example
 {
 	/// <summary>
 	/// The playset scene: a TV with two discs, a dishwasher with things inside, a washing machine
-	/// with contents, a dispenser of acorns, a trash bin and a wrapped gift, on a floor. Each
+	/// with contents, a dispenser of acorns, a trash bin, a wrapped gift, a tractor with its
+	/// tools, and an ultrasound machine with its chair and three characters, on a floor. Each
 	/// saved thing has a SaveState named by its scene ID.
 	/// </summary>
 	public static class Playset
@@ -25,8 +26,12 @@ namespace Example
 			resources.Sfx_Poof = Clip("poof");
 			resources.Pfx_Confetti = EngineHost.MakePrefab(new GameObject("Confetti"));
 			resources.Pfx_Confetti.AddComponent<ParticleSystem>().playOnAwake = false;
+			var field = roots[1].AddComponent<ResourcePackageField>();
+			field.Sfx_AttachTractor = Clip("attach-tractor");
+			field.Pfx_RustyPoof = EngineHost.MakePrefab(new GameObject("RustyPoof"));
+			field.Pfx_RustyPoof.AddComponent<ParticleSystem>();
 			var floor = Saved<WorldSurface>(roots[2], "floor");
-			Area(floor.gameObject, 0, -4.5f, 20, 1);
+			Area(floor.gameObject, 10, -4.5f, 60, 1);
 
 			BuildTv(floor.transform);
 			BuildDishwasher(floor.transform);
@@ -34,6 +39,8 @@ namespace Example
 			BuildDispenser(floor.transform);
 			BuildTrash(floor.transform);
 			BuildGift(floor.transform);
+			BuildTractor(floor.transform);
+			BuildUltrasound(floor.transform);
 
 			foreach (var root in roots) root.SetActive(true);
 		}
@@ -197,6 +204,57 @@ namespace Example
 			book.gameObject.AddComponent<PlaysetObject>().SurfaceRotation = 10;
 			book.gameObject.SetActive(false);
 			gift.Wrapping.ContainedItem = book.gameObject;
+		}
+
+		static Item Tool(string name, Transform floor, float x)
+		{
+			var tool = Thing(name, name.ToLowerInvariant(), floor, x, -3.75f);
+			tool.gameObject.AddComponent<ItemAnimator>();
+			tool.gameObject.AddComponent<SagoEngine.MeshAnimator>();
+			return tool;
+		}
+
+		static void BuildTractor(Transform floor)
+		{
+			var tractor = Thing("Tractor", "tractor", floor, 14, -3.5f);
+			var spot = Child("TractorSpot", tractor.transform, -1.2f, 0);
+			Area(spot, 0, 0, 1, 1);
+			SetField(Saved<TractorSpot>(spot, "tractor-spot"), "OwnerTouchParser", tractor.GetComponent<TouchInputParser>());
+
+			var harvester = Tool("TractorHarvester", floor, 15.5f);
+			var hopper = Child("Hopper", harvester.transform, 0, 0.3f);
+			var collector = Child("Collector", harvester.transform, -0.5f, 0).AddComponent<CropCollector>();
+			collector.Storage = Saved<Container>(hopper, "hopper");
+			Tool("TractorSower", floor, 16.3f).SpawnerComponent.Prefab = EngineHost.MakePrefab(Thing("Seed", "seed", null, 0, 0).gameObject);
+			Tool("TractorPlow", floor, 17.1f);
+		}
+
+		static Character Person(string name, Transform floor, float x, SaveState.SideWalkCategoryEnum category)
+		{
+			var go = Child(name, floor, x, -3.75f);
+			go.AddComponent<Renderer>();
+			Touchable(go, 0.5f, 0.5f);
+			go.AddComponent<PlaysetObject>();
+			var character = Saved<Character>(go, name.ToLowerInvariant());
+			go.GetComponent<SaveState>().SideWalkCategory = category;
+			Saved<ClothingSpot>(Child("Outfit", go.transform, 0, 0), name.ToLowerInvariant() + "-outfit");
+			return character;
+		}
+
+		static void BuildUltrasound(Transform floor)
+		{
+			var machine = Child("UltraSound", floor, 24, -3);
+			var monitor = Child("Monitor", machine.transform, 0, 1).AddComponent<SagoEngine.MeshAnimator>();
+			var chair = Child("Chair", floor, 25.5f, -3.5f);
+			Area(chair, 0, 0, 1, 1);
+			var ultrasound = Saved<UltraSoundMachine>(machine, "ultrasound");
+			SetField(ultrasound, "ConnectedChair", Saved<WorldSurface>(chair, "chair"));
+			SetField(ultrasound, "Animator", monitor);
+
+			var mom = Person("Mom", floor, 19, SaveState.SideWalkCategoryEnum.Grownups);
+			Thing("Maternity dress", "maternity-dress", mom.MyClothingSpot.transform, 0.3f, 0).ClothingComponent.ClothesTag = Clothing.ClothesTagEnum.Pregnant;
+			Person("Baby", floor, 20, SaveState.SideWalkCategoryEnum.Babies);
+			Person("Dad", floor, 21, SaveState.SideWalkCategoryEnum.Grownups);
 		}
 	}
 }

@@ -17,6 +17,9 @@ public class Item : ComponentContainer
 	public WrappingTrashCounter TrashCounter = new WrappingTrashCounter();
 	public DispensedItem DispensedComponent = new DispensedItem();
 	public Wrapping Wrapping = new Wrapping();
+	public Clothing ClothingComponent = new Clothing();
+	public MassTapper DiggerComponent = new MassTapper();
+	public Spawner SpawnerComponent = new Spawner();
 	public List<Container> MyContainers = new List<Container>();
 
 	public TouchInputParser TouchParser { get; private set; }
@@ -46,6 +49,9 @@ public class Item : ComponentContainer
 		MyComponents.Add(TrashCounter);
 		MyComponents.Add(DispensedComponent);
 		MyComponents.Add(Wrapping);
+		MyComponents.Add(ClothingComponent);
+		MyComponents.Add(DiggerComponent);
+		MyComponents.Add(SpawnerComponent);
 		base.Awake();
 		TouchParser = GetComponent<TouchInputParser>();
 	}
@@ -183,7 +189,7 @@ public class Item : ComponentContainer
 		}
 
 		CollisionArea best = null;
-		float bestScore = float.MinValue;
+		var bestScore = (inside: false, score: float.MinValue);
 		foreach (var area in FindObjectsOfType<CollisionArea>())
 		{
 			if (!area.enabled || area.transform.IsChildOf(transform) || Mathf.Abs(position.x - area.Center.x) > area.HalfSize.x)
@@ -196,8 +202,8 @@ public class Item : ComponentContainer
 				continue;
 			}
 			float top = area.Center.y + area.HalfSize.y;
-			float score = area.Contains(position) ? 1e6f - area.transform.position.z : top;
-			if ((top <= position.y + 1e-4f || area.Contains(position)) && score > bestScore)
+			var score = area.Contains(position) ? (inside: true, score: -area.transform.position.z) : (inside: false, score: top);
+			if ((top <= position.y + 1e-4f || score.inside) && score.CompareTo(bestScore) > 0)
 			{
 				best = area;
 				bestScore = score;

@@ -6,6 +6,15 @@ using UnityEngine;
 /// </summary>
 public class SaveState : MonoBehaviour
 {
+	public enum SideWalkCategoryEnum
+	{
+		Grownups,
+		Babies,
+		FantasyCharacters
+	}
+
+	public SideWalkCategoryEnum SideWalkCategory;
+
 	public IDComponent IDComponent = new IDComponent();
 
 	[SerializeField]

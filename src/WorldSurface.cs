@@ -5,6 +5,18 @@ using System.Collections.Generic;
 /// </summary>
 public class WorldSurface : ComponentContainer
 {
+	public event DepthSorter.AttachHandler OnAttachPost
+	{
+		add { DepthSorting.OnAttachPost += value; }
+		remove { DepthSorting.OnAttachPost -= value; }
+	}
+
+	public event DepthSorter.AttachHandler OnDetachPost
+	{
+		add { DepthSorting.OnDetachPost += value; }
+		remove { DepthSorting.OnDetachPost -= value; }
+	}
+
 	public List<ComponentContainer> GetAttachedThings()
 	{
 		var things = new List<ComponentContainer>();

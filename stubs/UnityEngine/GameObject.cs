@@ -96,12 +96,13 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		GameObject _gameObject;
+		public GameObject gameObject { get; internal set; }
 
-		public GameObject gameObject
+		/// <summary>A component's name is its object's, as in Unity.</summary>
+		public override string name
 		{
-			get => _gameObject;
-			internal set { _gameObject = value; name = value.name; }
+			get => gameObject.name;
+			set => gameObject.name = value;
 		}
 
 		public Transform transform => gameObject.transform;

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name { get; set; }
+		public virtual string name { get; set; }
 		public HideFlags hideFlags { get; set; }
 		internal bool destroyed;
 
