@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Example;
@@ -12,9 +11,7 @@ namespace Tests
 	{
 		public ItemTests()
 		{
-			string folder = Path.Combine(AppContext.BaseDirectory, "item-save");
-			Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
-			File.Delete(Path.Combine(Directory.CreateDirectory(folder).FullName, "playset.sav"));
+			UseSaveFolder("item-save");
 			AudioManager.Playing.Clear();
 			Scenes.Build("playset");
 			EngineHost.RunFrames(20);

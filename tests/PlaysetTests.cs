@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Example;
 using UnityEngine;
@@ -10,12 +9,7 @@ namespace Tests
 {
 	public class PlaysetTests : SceneTest
 	{
-		public PlaysetTests()
-		{
-			string folder = Path.Combine(AppContext.BaseDirectory, "playset-save");
-			Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
-			File.Delete(Path.Combine(Directory.CreateDirectory(folder).FullName, "playset.sav"));
-		}
+		public PlaysetTests() => UseSaveFolder("playset-save");
 
 		static void Start()
 		{

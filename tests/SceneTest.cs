@@ -24,6 +24,14 @@ namespace Tests
 			Application.logMessageReceived += Caught;
 		}
 
+		/// <summary>The playset saves into a folder of this test's, emptied first.</summary>
+		protected static void UseSaveFolder(string name)
+		{
+			string folder = Path.Combine(AppContext.BaseDirectory, name);
+			Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
+			File.Delete(Path.Combine(Directory.CreateDirectory(folder).FullName, "playset.sav"));
+		}
+
 		void Caught(string condition, string stackTrace, LogType type) => Log.Add(condition);
 
 		protected static void SetCulture(string name)

@@ -15,6 +15,7 @@ namespace Tests
 
 		static void Start(int frames)
 		{
+			UseSaveFolder("tractor-save");
 			AudioManager.Playing.Clear();
 			Scenes.Build("playset");
 			EngineHost.RunFrames(frames);
