@@ -6,7 +6,8 @@ namespace Example
 {
 	/// <summary>
 	/// The playset scene: a TV with two discs, a dishwasher with things inside, a washing machine
-	/// with contents, a dispenser of acorns, a trash bin and a wrapped gift, on a floor. Each
+	/// with contents, a dispenser of acorns, a trash bin and a wrapped gift, on a floor, a curtain
+	/// with three stage sets and their triggers, and a character that walks in. Each
 	/// saved thing has a SaveState named by its scene ID.
 	/// </summary>
 	public static class Playset
@@ -27,6 +28,8 @@ namespace Example
 			resources.Pfx_Confetti.AddComponent<ParticleSystem>().playOnAwake = false;
 			var floor = Saved<WorldSurface>(roots[2], "floor");
 			Area(floor.gameObject, 0, -4.5f, 20, 1);
+			BuildCurtain(floor.transform);
+			var walker = BuildWalker(floor.transform, resources);
 
 			BuildTv(floor.transform);
 			BuildDishwasher(floor.transform);
@@ -36,6 +39,7 @@ namespace Example
 			BuildGift(floor.transform);
 
 			foreach (var root in roots) root.SetActive(true);
+			walker.WalkTo(new Vector2(3, -3.5f));
 		}
 
 		static GameObject Child(string name, Transform parent, float x, float y)
@@ -140,6 +144,44 @@ namespace Example
 			machine.Contents = Saved<Container>(drum, "drum");
 			Area(drum, 0, 0, 1.2f, 1);
 			Thing("Sock", "sock", drum.transform, 0.4f, 0);
+		}
+
+		/// <summary>A curtain before three stage sets, each with a trigger hanging above it; the forest is on.</summary>
+		static void BuildCurtain(Transform floor)
+		{
+			var go = Child("Curtain", floor, 0, 0);
+			var curtain = go.AddComponent<TheatricCurtain>();
+			curtain.Cloth = Child("Cloth", go.transform, 0, 0);
+			curtain.Cloth.AddComponent<Renderer>();
+			curtain.Cloth.SetActive(false);
+			string[] names = { "Forest", "Castle", "Sea" };
+			curtain.AllSets = new TheatricCurtain.StageSet[names.Length];
+			for (int i = 0; i < names.Length; i++)
+			{
+				var backdrop = Child(names[i], go.transform, 0, 0);
+				backdrop.AddComponent<Renderer>();
+				backdrop.SetActive(i == 0);
+				var triggerGo = Child(names[i] + "Trigger", go.transform, i - 1, 6.87f);
+				triggerGo.AddComponent<Renderer>();
+				Touchable(triggerGo, 0.4f, 0.4f);
+				var trigger = triggerGo.AddComponent<TheatricCurtainTrigger>();
+				SetField(trigger, "ConnectedCurtain", curtain);
+				SetField(trigger, "PullTriggerThreshold", 0.3f);
+				trigger.Drag.MinY = 1.07f;
+				trigger.OnTapSound.Clips = new[] { Clip("pull") };
+				curtain.AllSets[i] = new TheatricCurtain.StageSet { Trigger = trigger, Backdrop = backdrop };
+			}
+		}
+
+		/// <summary>A character that walks in once the scene runs.</summary>
+		static Character BuildWalker(Transform floor, ResourcePackageGeneral resources)
+		{
+			resources.Sfx_CharacterWalkFast = Clip("walk-fast");
+			resources.Sfx_CharacterWalkSlow = Clip("walk-slow");
+			var go = Child("Walker", floor, -6, -3.5f);
+			go.AddComponent<Renderer>();
+			go.AddComponent<PlaysetObject>().FloatRotationMultiplier = 5;
+			return go.AddComponent<Character>();
 		}
 	
 		static void SetField(object target, string field, object value)

@@ -10,6 +10,8 @@ public class ResourcePackageGeneral : MonoBehaviour
 	public AudioClip Sfx_Trash;
 	public AudioClip Sfx_Poof;
 	public GameObject Pfx_Confetti;
+	public AudioClip Sfx_CharacterWalkFast;
+	public AudioClip Sfx_CharacterWalkSlow;
 
 	void Awake()
 	{
