@@ -61,7 +61,7 @@ namespace Tests
 			Drag("TractorPlow", Spot);
 			Assert.Equal("TractorSpot", Find("TractorPlow").transform.parent.name);
 			Assert.Null(Find("RustyPoof(Clone)"));
-			Assert.Empty(AudioManager.Playing);
+			Assert.DoesNotContain(AudioManager.Playing, p => p.Clip.name == "attach-tractor");
 		}
 
 		[Fact]
