@@ -172,7 +172,11 @@ namespace Tests
 
 			WrappingTrashCounter.SpawnedCount = 5;
 			Assert.False(WrappingTrashCounter.IsSpawnAllowed());
-			Assert.False(WrappingTrashCounter.IsSpawnAllowed(new GameObject("Kid").AddComponent<Character>()));
+			var kid = new GameObject("Kid").AddComponent<Character>();
+			Assert.False(WrappingTrashCounter.IsSpawnAllowed(kid));
+			WrappingTrashCounter.SpawnedCount = 0;
+			kid.IsOnSideWalk = true;
+			Assert.DoesNotContain(true, Enumerable.Range(0, 20).Select(_ => WrappingTrashCounter.IsSpawnAllowed(kid)));
 			WrappingTrashCounter.SpawnedCount = before;
 		}
 
