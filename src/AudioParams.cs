@@ -7,8 +7,7 @@ public class AudioParams
 {
 	public enum AudioImportance
 	{
-		None,
-		High
+		None
 	}
 
 	public AudioClip Clip;

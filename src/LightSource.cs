@@ -5,26 +5,22 @@ using UnityEngine;
 /// </summary>
 public class LightSource : MonoBehaviour
 {
-	public bool IsOn { get; private set; }
-
 	public void TurnOn(bool silently, bool remotely)
 	{
-		IsOn = true;
-		Show();
+		Show(true);
 	}
 
 	public void TurnOff(bool silently, bool remotely)
 	{
-		IsOn = false;
-		Show();
+		Show(false);
 	}
 
-	private void Show()
+	private void Show(bool on)
 	{
 		var renderer = GetComponent<Renderer>();
 		if (renderer != null)
 		{
-			renderer.enabled = IsOn;
+			renderer.enabled = on;
 		}
 	}
 }

@@ -26,7 +26,7 @@ public class SaveState : MonoBehaviour
 		{
 			if (myID == 0)
 			{
-				myID = System.BitConverter.ToInt32(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(IDComponent.SceneID)), 0);
+				myID = int.Parse(MD5Utils.GetMd5Hash(IDComponent.SceneID).Substring(0, 8), System.Globalization.NumberStyles.HexNumber);
 			}
 			return myID;
 		}

@@ -2,27 +2,22 @@ using UnityEngine;
 using UnityEngine.Video;
 
 /// <summary>
-/// A screen that plays a video through its VideoPlayer, with its light on while it plays. A
-/// disc's video stays loaded until Unload; other videos, such as static, are not kept.
+/// A screen that plays a video through its VideoPlayer, looping unless told not to, with its
+/// light on while it plays. Unload also takes the video off the screen.
 /// </summary>
 public class TvAnimation : MonoBehaviour
 {
 	public LightSource LightComponent;
-
-	public string LoadedDisc { get; private set; }
 
 	private VideoPlayer Player
 	{
 		get { return GetComponent<VideoPlayer>(); }
 	}
 
-	public void PlayDisc(string videoFileName, bool isDisc = true)
+	public void PlayDisc(string videoFileName, bool loop = true)
 	{
-		if (isDisc)
-		{
-			LoadedDisc = videoFileName;
-		}
 		Player.url = videoFileName;
+		Player.isLooping = loop;
 		Player.Play();
 		LightComponent.TurnOn(true, false);
 	}
@@ -35,7 +30,6 @@ public class TvAnimation : MonoBehaviour
 
 	public void Unload()
 	{
-		LoadedDisc = null;
 		Player.url = null;
 		StopDisc();
 	}

@@ -49,7 +49,7 @@ namespace Tests
 			Assert.True(Shows("Disc A"));
 			Assert.Null(Screen.url);
 			Tap("PowerButton");
-			Assert.Equal("TvAnimations/static/static.mp4", Screen.url);
+			Assert.Equal(("TvAnimations/static/static.mp4", false), (Screen.url, Screen.isLooping));
 		}
 
 		[Fact]

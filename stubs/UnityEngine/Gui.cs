@@ -33,7 +33,7 @@ namespace UnityEngine
 		{
 			drawing.Add(text);
 			if (pendingClick == null || clicked != null) return false;
-			if (text != pendingClick && !(text.StartsWith(pendingClick) && !drawn.Contains(pendingClick))) return false;
+			if (!text.StartsWith(pendingClick)) return false;
 			clicked = text;
 			return true;
 		}

@@ -8,7 +8,7 @@ namespace UnityEngine
 
 	public class Material : Object { }
 
-	public enum HideFlags { None, HideAndDontSave }
+	public enum HideFlags { None }
 
 	public class MeshFilter : Component
 	{

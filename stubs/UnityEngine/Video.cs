@@ -17,6 +17,7 @@ namespace UnityEngine.Video
 		public event ErrorEventHandler errorReceived { add { } remove { } }
 
 		public string url { get; set; }
+		public bool isLooping { get; set; }
 		public bool isPlaying { get; private set; }
 		bool preparing, prepared, starting;
 		AudioSource audioTarget;
@@ -51,7 +52,7 @@ namespace UnityEngine.Video
 			}
 		}
 
-		internal override string Describe() => string.IsNullOrEmpty(url) ? null : "video " + url + (isPlaying ? " playing" : prepared ? " paused" : preparing ? " preparing" : "")
+		internal override string Describe() => string.IsNullOrEmpty(url) ? null : "video " + url + (isLooping ? " looping" : "") + (isPlaying ? " playing" : prepared ? " paused" : preparing ? " preparing" : "")
 			+ (audioTarget == null ? "" : ", sound to " + audioTarget.name);
 	}
 }
