@@ -413,6 +413,7 @@ public class ShopManager : CountedMonoBehaviour, ITelvelixButtonListener
 
     private void ShowStartView(LandingPageViewStackData viewStackData)
 	{
+        backButton.gameObject.SetActive(false);
         // The redeem message or app rows must be created first so they become the first children
         // of contentView; ThrowAwayCurrentView checks child 0 for the message.
         if (ShouldShowRedeemMessage())

@@ -139,7 +139,9 @@ namespace Tests
 			Assert.Equal(1f, Scroll.y, 3);
 			Tap("Back");
 			Assert.Equal(2f, Scroll.y, 3);
+			Assert.Null(Find("Back"));
 			Tap("My Playsets");
+			Assert.NotNull(Find("Back"));
 			Tap("Title");
 			Assert.Null(Find("Back"));
 			Assert.Equal(0f, Scroll.y);
