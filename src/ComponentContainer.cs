@@ -128,6 +128,7 @@ public class ComponentContainer : CountedMonoBehaviour
 			var currentParent = MyCC.transform.parent == null ? null : MyCC.transform.parent.GetComponentInParent<SaveState>();
 			if (parent != currentParent)
 			{
+				MyCC.DepthSorting.Awake(MyCC);
 				if (parent != null)
 				{
 					MyCC.DepthSorting.AttachToParentDepthSorter(parent.transform);

@@ -6,7 +6,8 @@ using UnityEngine;
 
 /// <summary>
 /// The playset's scene: at start it reads the saved world back and loads each thing it finds
-/// by scene ID; when the application quits it saves the world.
+/// by scene ID, removing the scene's things that it does not hold; when the application quits
+/// it saves the world.
 /// </summary>
 public class PlaysetScene : MonoBehaviour
 {
@@ -19,9 +20,15 @@ public class PlaysetScene : MonoBehaviour
 		get { return Path.Combine(Application.persistentDataPath, SaveFileName); }
 	}
 
+	/// <summary>
+	/// The saved things placed in the scene, found when it wakes, before anything is spawned.
+	/// </summary>
+	private SaveState[] sceneThings;
+
 	void Awake()
 	{
 		CacheScene = this;
+		sceneThings = FindObjectsOfType<SaveState>(true);
 	}
 
 	void Start()
@@ -127,6 +134,14 @@ public class PlaysetScene : MonoBehaviour
 			}
 			obj.MyCC = saveState.GetComponent<ComponentContainer>();
 			obj.Load();
+		}
+		// A thing of the scene that the save does not hold was gone when the world was saved.
+		foreach (var saveState in sceneThings)
+		{
+			if (!loaded.Exists(obj => obj.serializableSaveState.IDComponent.SceneID == saveState.IDComponent.SceneID))
+			{
+				Destroy(saveState.gameObject);
+			}
 		}
 		Debug.Log("Loaded " + loaded.Count + " things from " + SavePath);
 	}
