@@ -133,7 +133,7 @@ namespace Tests
 			Assert.Equal(("TvAnimations/cartoon/cartoon.mp4", true), (Screen.url, Screen.isPlaying));
 			Assert.True(Shows("ScreenLight"));
 			Assert.Equal(TappableObject.StateEnum.On, Get<DiscSpot>("TV").TappableObject.State);
-			// The Book woke inside the gift, and is loaded onto the floor; the gift, gone at the save, stays gone.
+			// The Book, asleep inside the gift when the scene starts, is loaded onto the floor; the gift, gone at the save, stays gone.
 			Assert.Contains(Log, l => l.StartsWith("Loaded "));
 			Assert.Equal(("Floor", new Vector3(2, -4, -0.01f)), (Find("Book").transform.parent.name, Find("Book").transform.position));
 			Assert.True(Find("Book").activeInHierarchy);
