@@ -12,14 +12,13 @@ public class DisableBasedOnPlatform : MonoBehaviour
 		iOS
 	}
 	/// <summary>
-	/// The object is kept active only when this is set to Android; any other value deactivates it
-	/// in Awake.
+	/// The object is kept active only on this platform; on any other it is deactivated in Awake.
 	/// </summary>
 	[SerializeField] Platform keepEnabledOn;
 
 	private void Awake()
 	{
-		if (!keepEnabledOn.Equals(Platform.Android))
+		if (Application.platform != (keepEnabledOn == Platform.Android ? RuntimePlatform.Android : RuntimePlatform.IPhonePlayer))
 		{
 			gameObject.SetActive(false);
 		}

@@ -3,7 +3,7 @@ using System;
 class Elastic : Ease
 {
     /// <summary>
-    /// a starts at 0, so for any nonzero c the first branch runs: the amplitude becomes c and the
+    /// a starts at 0, so the first branch always runs: the amplitude becomes c and the
     /// phase s becomes p/4. The period p is 0.3 of the duration.
     /// </summary>
     static public double EaseIn(double t, double b, double c, double d)
@@ -17,7 +17,7 @@ class Elastic : Ease
         if ((t /= d) == 1d) return b + c;
 
         double s;
-        if (a < Math.Abs(c))
+        if (a <= Math.Abs(c))
         {
             a = c;
             s = p / 4;
@@ -40,7 +40,7 @@ class Elastic : Ease
         if ((t /= d) == 1d) return b + c;
 
         double s;
-        if (a < Math.Abs(c))
+        if (a <= Math.Abs(c))
         {
             a = c;
             s = p / 4;
@@ -63,7 +63,7 @@ class Elastic : Ease
         if ((t /= d / 2) == 2d) return b + c;
 
         double s;
-        if (a < Math.Abs(c))
+        if (a <= Math.Abs(c))
         {
             a = c;
             s = p / 4;
@@ -78,7 +78,7 @@ class Elastic : Ease
 
     /// <summary>
     /// The caller supplies amplitude a and period p. p = 0 falls back to 0.3 of d, and an amplitude
-    /// below |c| is replaced by c.
+    /// not above |c| is replaced by c.
     /// </summary>
     static public double EaseIn(double t, double b, double c, double d, double a, double p)
     {
@@ -87,7 +87,7 @@ class Elastic : Ease
         if (p == 0d) p = d * 0.3d;
 
         double s;
-        if (a < Math.Abs(c))
+        if (a <= Math.Abs(c))
         {
             a = c;
             s = p / 4;
@@ -106,7 +106,7 @@ class Elastic : Ease
         if (p == 0d) p = d * 0.3d;
 
         double s;
-        if (a < Math.Abs(c))
+        if (a <= Math.Abs(c))
         {
             a = c;
             s = p / 4;
@@ -126,7 +126,7 @@ class Elastic : Ease
         if (p == 0d) p = d * (0.3d * 1.5d);
 
         double s;
-        if (a < Math.Abs(c))
+        if (a <= Math.Abs(c))
         {
             a = c;
             s = p / 4;

@@ -42,6 +42,10 @@ namespace Tests
 				Assert.Equal(quarter, ease(1, 1, 2, 4), 1e-4);
 				Assert.Equal(threeQuarters, ease(3, 1, 2, 4), 1e-4);
 			}
+			// With no change, elastic curves stay at b, an amplitude of 0 taking its default.
+			foreach (var ease in new Func<double, double, double, double, double>[] { Elastic.EaseIn, Elastic.EaseOut, Elastic.EaseInOut,
+				(t, b, c, d) => Elastic.EaseIn(t, b, c, d, 0, 0), (t, b, c, d) => Elastic.EaseOut(t, b, c, d, 0, 0), (t, b, c, d) => Elastic.EaseInOut(t, b, c, d, 0, 0) })
+				Assert.Equal(1, ease(1, 1, 0, 4));
 		}
 
 		[Fact]
@@ -123,13 +127,24 @@ namespace Tests
 		}
 
 		[Fact]
-		public void DisableBasedOnPlatformKeepsOnlyTheAndroidObject()
+		public void DisableBasedOnPlatformKeepsOnlyTheRunningPlatformsObject()
 		{
 			Scenes.Build("platform");
 			EngineHost.RunFrames(1);
 			var screen = EngineHost.DescribeScene();
-			Assert.Contains("Android only pos", screen);
+			Assert.Contains("Android only (inactive) pos", screen);
 			Assert.Contains("iOS only (inactive) pos", screen);
+
+			Environment.SetEnvironmentVariable("RUNTIME_PLATFORM", "IPhonePlayer");
+			try
+			{
+				Scenes.Build("platform");
+				EngineHost.RunFrames(1);
+				screen = EngineHost.DescribeScene();
+			}
+			finally { Environment.SetEnvironmentVariable("RUNTIME_PLATFORM", null); }
+			Assert.Contains("Android only (inactive) pos", screen);
+			Assert.Contains("iOS only pos", screen);
 		}
 
 		[Fact]

@@ -18,7 +18,8 @@ namespace UnityEngine
 
 		public static StackTraceLogType stackTraceLogType { get; set; } = StackTraceLogType.ScriptOnly;
 
-		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+		/// <summary>The platform that RUNTIME_PLATFORM names (IPhonePlayer, Android), else LinuxPlayer.</summary>
+		public static RuntimePlatform platform => Enum.TryParse(Environment.GetEnvironmentVariable("RUNTIME_PLATFORM"), out RuntimePlatform played) ? played : RuntimePlatform.LinuxPlayer;
 
 		/// <summary>The folder that PERSISTENT_DATA_PATH names, else the working folder.</summary>
 		public static string persistentDataPath => System.IO.Directory.CreateDirectory(Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") ?? Environment.CurrentDirectory).FullName;
