@@ -183,7 +183,7 @@ public class ShopManager : CountedMonoBehaviour, ITelvelixButtonListener
 
 			if (currentCategoryCount > categoryRowLength)
 			{
-				currentCategoryCount = 0f;
+				currentCategoryCount = buttonLocalWidth + categoryButtonRow.spacing;
 				categoryButtonRow = InstantiateBlockFromPrefab(categoryButtonRowPrefab).GetComponent<TelvelixHorizontalLayoutGroup>();
 			}
 
@@ -240,6 +240,8 @@ public class ShopManager : CountedMonoBehaviour, ITelvelixButtonListener
                 {
                     comeBackSoonAnimation.SetActive(true);
                 }
+                scrollView.scrollDirection = TelvelixScrollView.ScrollDirection.Vertical;
+                contentView.SetUIPosition(viewStack.GetCurrentScrollPosition());
                 break;
             case ShopCategory.Type.Purchased:
                 LayoutMyPlaysetPacks();

@@ -86,7 +86,8 @@ public class ViewStack
 				return (currentViewStackData as LandingPageViewStackData).scrollPosition;
 			case ViewType.Category:
 				return (currentViewStackData as CategoryViewStackData).scrollPosition;
-			// Details entries have no stored scroll position, so zero is returned here.
+			case ViewType.Details:
+				return (currentViewStackData as DetailsViewStackData).scrollPosition;
 			default:
 				Debug.LogError("Trying to access scroll position, but scroll data is not available");
 				return Vector2.zero;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Example;
 using Telvelix;
 using UnityEngine;
@@ -115,6 +116,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void CategoryButtonsWrapCountingTheButtonThatStartsARow()
+		{
+			var manager = GameManager.GetShopCategoryManager();
+			var field = typeof(ShopCategoryManager).GetField("categories", BindingFlags.Instance | BindingFlags.NonPublic);
+			var categories = (ShopCategory[])field.GetValue(manager);
+			field.SetValue(manager, categories.Concat(categories).ToArray());
+			try { Open(); }
+			finally { field.SetValue(manager, categories); }
+			Assert.Equal(new[] { "Farm and Country", "Seasonal Specials" }, Children(Content, 1));
+			Assert.Equal(new[] { "My Playsets", "Farm and Country" }, Children(Content, 2));
+			Assert.Equal(new[] { "Seasonal Specials", "My Playsets" }, Children(Content, 3));
+		}
+
+		[Fact]
 		public void TappingAPackOpensItsDetails()
 		{
 			Open();
@@ -145,6 +160,16 @@ namespace Tests
 			Tap("Title");
 			Assert.Null(Find("Back"));
 			Assert.Equal(0f, Scroll.y);
+
+			// Back from the details to a normal category: its scroll is restored, and it scrolls vertically again.
+			Tap("Farm and Country");
+			EngineHost.Drag(Find("Content"), new Vector2(0, 4.8f));
+			Tap("pack_stable");
+			Tap("Back");
+			Assert.Equal(1f, Scroll.y, 3);
+			EngineHost.Drag(Find("Content"), new Vector2(0, 5.8f));
+			Assert.Equal(2f, Scroll.y, 3);
+			Tap("Back");
 			EngineHost.PressKey(KeyCode.Escape);
 			Assert.Null(Find("Shop"));
 		}
