@@ -84,7 +84,7 @@ public class DishWasher : ComponentContainer
 			transform.SetLocalY(OPEN_Y);
 			transform.SetLocalEulerAngleZ(startAng);
 		}
-		if (Tappable.State == TappableObject.StateEnum.Off) // Set to closed state properly if it was opened.
+		if (Tappable.State == TappableObject.StateEnum.On) // Set to open state properly if it was closed.
 		{
 			Tappable.SwitchState(false);
 			Contents.gameObject.SetActive(true);

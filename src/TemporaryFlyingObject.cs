@@ -62,9 +62,9 @@ public class TemporaryFlyingObject : MonoBehaviour
     {
         TemporaryFlyingObject self = MakeCopy(copy, goal, zeroZ);
         // The coroutine runs on the copy, so it stops when the copy is destroyed.
-        self.StartCoroutine(self.ArcThenDelete(goal, flyTime, heightOffset));
+        self.StartCoroutine(self.ArcThenDelete(goal, flyTime, heightOffset, ThingToDoNext));
     }
-    private IEnumerator ArcThenDelete(Transform goal, float flyTime, float heightOffset)
+    private IEnumerator ArcThenDelete(Transform goal, float flyTime, float heightOffset, ThingToDo ThingToDoNext)
 	{
         Vector3 startPos = MyTransform.position;
         // The control point is the midpoint raised by heightOffset. Example: start (0,0), goal
@@ -100,6 +100,11 @@ public class TemporaryFlyingObject : MonoBehaviour
         }
 
         Destroy(gameObject);
+
+        if (ThingToDoNext != null)
+        {
+            ThingToDoNext();
+        }
     }
 
 
@@ -170,6 +175,8 @@ public class TemporaryFlyingObject : MonoBehaviour
         float A = 4 * (ax * ax + ay * ay);
         float B = 4 * (ax * bx + ay * by);
         float C = bx * bx + by * by;
+        // A straight curve (control point midway) has constant speed sqrt(C).
+        if (A == 0) return Mathf.Sqrt(C);
 
         // improve the arc length calculation for numerical accuracy
         float Sabc = 2 * Mathf.Sqrt(A + B + C);

@@ -94,6 +94,7 @@ public class WashingMachine : ComponentContainer
 			Contents.transform.localScale = startScale;
 			ShakeTransform.localPosition = startPos;
         	CSTransform.SetLocalEulerAngleZ(ShakeTransform, startAng);
+			Contents.SetEnabled(true);
 		}
 
 		if (Tappable.State == TappableObject.StateEnum.On)

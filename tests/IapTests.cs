@@ -109,6 +109,9 @@ namespace Tests
 			Assert.Equal("pack_city", catalog.GetProductForSKU("playset.standalone.pack.city").id);
 			Assert.False(catalog.ContainsSKU("playset.pack.city"));
 			Assert.False(catalog.ContainsProductID("pack_none"));
+			// pack_city's override for this platform turns it off in the store's list.
+			Assert.False(catalog.GetProductForProductID("pack_city").ShouldBeAddedToAppStoreProductList());
+			Assert.True(catalog.GetProductForProductID("pack_farm").ShouldBeAddedToAppStoreProductList());
 		}
 	}
 }

@@ -134,14 +134,15 @@ namespace Tests
 		}
 
 		[Fact]
-		public void CubicCopyFliesStraightInThenCallsBackAndBezierGivesPointsAndLength()
+		public void CopiesFlyInThenCallBackAndBezierGivesPointsAndLength()
 		{
-			bool called = false;
+			bool called = false, arcCalled = false;
 			TemporaryFlyingObject.CubicCopyToTrash(Find("Disc A").transform, Find("Trash").transform, 0.2f, () => called = true);
+			TemporaryFlyingObject.ArcCopyToTrash(Find("Disc B").transform, Find("Trash").transform, 0.2f, 2f, () => arcCalled = true);
 			EngineHost.RunFrames(3);
-			Assert.False(called);
+			Assert.False(called || arcCalled);
 			EngineHost.RunFrames(4);
-			Assert.True(called);
+			Assert.True(called && arcCalled);
 			Assert.Null(Find("tempcopy"));
 
 			Vector3 s = new Vector3(0, 0, 0), c = new Vector3(2, 2, 0), e = new Vector3(4, 0, 0);

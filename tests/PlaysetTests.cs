@@ -116,6 +116,7 @@ namespace Tests
 			Start();
 			Drag("Disc A", -5, 0);
 			Tap("WashingMachine");
+			Tap("Dishwasher");
 			Tap("Gift");
 			EngineHost.RunFrames(30);
 			bool goingToSave = false;
@@ -126,6 +127,8 @@ namespace Tests
 			Assert.True(goingToSave);
 			Assert.True(Find("Drum").activeSelf);
 			Assert.Equal(0.2f, Find("Drum").transform.localPosition.y, 3);
+			// The shaking dishwasher is saved open, as its state says.
+			Assert.Equal((2.44f, TappableObject.StateEnum.Off), (Find("Dishwasher").transform.localPosition.y, Get<DishWasher>("Dishwasher").Tappable.State));
 
 			Start();
 			Assert.Equal("TV", Find("Disc A").transform.parent.name);

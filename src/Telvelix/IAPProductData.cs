@@ -84,7 +84,7 @@ namespace Telvelix
 
 		private bool IsEnabled()
 		{
-			return (_currentOverride == null || !_currentOverride.isEnabled);
+			return (_currentOverride == null || _currentOverride.isEnabled);
 		}
 
 		private PlatformOverride GetCurrentOverride()
