@@ -5,21 +5,18 @@ class Cubic:Ease
 {
     static public double EaseIn(double t, double b, double c, double d)
     {
-        double postFix = c;
-        return postFix*(t /= d) * t * t + b;
+        return c * (t /= d) * t * t + b;
     }
 
     static public double EaseOut(double t, double b, double c, double d)
     {
-        double postFix = c;
-        return postFix*((t = t / d - 1) * t * t + 1) + b;
+        return c * ((t = t / d - 1) * t * t + 1) + b;
     }
 
     static public double EaseInOut(double t, double b, double c, double d)
     {
-        double postFix = c;
         // Each half covers c/2, meeting at the midpoint t = d/2.
-        if ((t = t / (d / 2)) < 1) return postFix / 2 * t * t * t + b;
-        return postFix / 2 * ((t -= 2) * t * t + 2) + b;
+        if ((t = t / (d / 2)) < 1) return c / 2 * t * t * t + b;
+        return c / 2 * ((t -= 2) * t * t + 2) + b;
     }
 }

@@ -23,12 +23,12 @@ class Elastic : Ease
             s = p / 4;
         }
         else {
-            s = p / (2 * Math.PI) * Math.Asin(c / a);
+            s = p / TWO_PI * Math.Asin(c / a);
         }
 
         // The oscillation grows as 2^(10(t-1)), from about 0.001 of c at the start to full size at
         // the end.
-        return -(a * Math.Pow(2, 10 * (t -= 1)) * Math.Sin((t * d - s) * (2 * Math.PI) / p)) + b;
+        return -(a * Math.Pow(2, 10 * (t -= 1)) * Math.Sin((t * d - s) * TWO_PI / p)) + b;
     }
 
     static public double EaseOut(double t, double b, double c, double d)
@@ -46,11 +46,11 @@ class Elastic : Ease
             s = p / 4;
         }
         else {
-            s = p / (2 * Math.PI) * Math.Asin(c / a);
+            s = p / TWO_PI * Math.Asin(c / a);
         }
 
         // The oscillation decays as 2^(-10t) around the target b + c.
-        return a * Math.Pow(2, -10 * t) * Math.Sin((t * d - s) * (2 * Math.PI) / p) + c + b;
+        return a * Math.Pow(2, -10 * t) * Math.Sin((t * d - s) * TWO_PI / p) + c + b;
     }
 
     static public double EaseInOut(double t, double b, double c, double d)
@@ -69,11 +69,11 @@ class Elastic : Ease
             s = p / 4;
         }
         else {
-            s = p / (2 * Math.PI) * Math.Asin(c / a);
+            s = p / TWO_PI * Math.Asin(c / a);
         }
 
-        if (t < 1) return -.5 * (a * Math.Pow(2, 10 * (t -= 1)) * Math.Sin((t * d - s) * (2 * Math.PI) / p)) + b;
-        return a * Math.Pow(2, -10 * (t -= 1)) * Math.Sin((t * d - s) * (2 * Math.PI) / p) * .5 + c + b;
+        if (t < 1) return -.5 * (a * Math.Pow(2, 10 * (t -= 1)) * Math.Sin((t * d - s) * TWO_PI / p)) + b;
+        return a * Math.Pow(2, -10 * (t -= 1)) * Math.Sin((t * d - s) * TWO_PI / p) * .5 + c + b;
     }
 
     /// <summary>
@@ -93,10 +93,10 @@ class Elastic : Ease
             s = p / 4;
         }
         else {
-            s = p / (2 * Math.PI) * Math.Asin(c / a);
+            s = p / TWO_PI * Math.Asin(c / a);
         }
 
-        return -(a * Math.Pow(2, 10 * (t -= 1)) * Math.Sin((t * d - s) * (2 * Math.PI) / p)) + b;
+        return -(a * Math.Pow(2, 10 * (t -= 1)) * Math.Sin((t * d - s) * TWO_PI / p)) + b;
     }
 
     static public double EaseOut(double t, double b, double c, double d, double a, double p)
@@ -112,10 +112,10 @@ class Elastic : Ease
             s = p / 4;
         }
         else {
-            s = p / (2 * Math.PI) * Math.Asin(c / a);
+            s = p / TWO_PI * Math.Asin(c / a);
         }
 
-        return a * Math.Pow(2, -10 * t) * Math.Sin((t * d - s) * (2 * Math.PI) / p) + c + b;
+        return a * Math.Pow(2, -10 * t) * Math.Sin((t * d - s) * TWO_PI / p) + c + b;
     }
 
     static public double EaseInOut(double t, double b, double c, double d, double a, double p)

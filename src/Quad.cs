@@ -5,14 +5,12 @@ class Quad:Ease
 {
     static public double EaseIn(double t, double b, double c, double d)
     {
-        double postFix = c;
-        return postFix*(t /= d) * t + b;
+        return c * (t /= d) * t + b;
     }
 
     static public double EaseOut(double t, double b, double c, double d)
     {
-        double postFix = -c;
-        return postFix*(t /= d) * (t - 2) + b;
+        return -c * (t /= d) * (t - 2) + b;
     }
 
     static public double EaseInOut(double t, double b, double c, double d)

@@ -5,20 +5,17 @@ class Quart:Ease
 {
     static public double EaseIn(double t, double b, double c, double d)
     {
-        double postFix = c;
-        return postFix*(t /= d) * t * t * t + b;
+        return c * (t /= d) * t * t * t + b;
     }
 
     static public double EaseOut(double t, double b, double c, double d)
     {
-        double postFix = -c;
-        return postFix*((t = t / d - 1) * t * t * t - 1) + b;
+        return -c * ((t = t / d - 1) * t * t * t - 1) + b;
     }
 
     static public double EaseInOut(double t, double b, double c, double d)
     {
-        double postFix = c;
-        if ((t /= d / 2) < 1) return postFix / 2 * t * t * t * t + b;
-        return -postFix / 2 * ((t -= 2) * t * t * t - 2) + b;
+        if ((t /= d / 2) < 1) return c / 2 * t * t * t * t + b;
+        return -c / 2 * ((t -= 2) * t * t * t - 2) + b;
     }
 }
