@@ -162,7 +162,7 @@ public class TemporaryFlyingObject : MonoBehaviour
     }
 
     //getting bezier length, not precise, but fast
-    public static float blen(Vector3 startPos, Vector3 controlPos, Vector3 endPos)
+    public static float BezierLength(Vector3 startPos, Vector3 controlPos, Vector3 endPos)
     {
         // Grab the coordinates of P to make the code simpler
         float ax = startPos.x - 2 * controlPos.x + endPos.x;
@@ -198,7 +198,7 @@ public class TemporaryFlyingObject : MonoBehaviour
     public static float ApproxBezierLength(Vector3 startPos, Vector3 controlPos, Vector3 endPos, int segments)
     {
         float length = 0;
-        float dT = 1f / (float)segments;
+        float dT = 1f / segments;
         float t = dT;
 
         //caching

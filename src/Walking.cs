@@ -84,8 +84,8 @@ public class Walking : TelvelixComponent
             Vector3 localPos = TransformToRotate.localPosition;
             // Arrival is judged on x alone. Within 0.2 units the walk ends: y snaps to the
             // destination, the walk sounds stop and the target tilt goes back to upright.
-            float distY = System.Math.Abs(localPos.x - destination.x);
-            if (distY > 0.2f)
+            float distX = System.Math.Abs(localPos.x - destination.x);
+            if (distX > 0.2f)
             {
                 UpdateWalk(deltaTime);
             }
@@ -165,9 +165,9 @@ public class Walking : TelvelixComponent
             // The swim tilt is sin(time since BobTime plus phase) times FloatRotationMultiplier,
             // so it stays within ±multiplier.
             float t = Time.time - owner.BobTime;
-            float cos = Mathf.Sin(t + floatRotationOffset);
+            float sin = Mathf.Sin(t + floatRotationOffset);
             Vector3 localAngle = TransformToRotate.localEulerAngles;
-            localAngle.z = cos * owner.FloatRotationMultiplier;
+            localAngle.z = sin * owner.FloatRotationMultiplier;
             TransformToRotate.localEulerAngles = localAngle;
         }
     }

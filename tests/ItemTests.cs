@@ -148,7 +148,7 @@ namespace Tests
 			Vector3 s = new Vector3(0, 0, 0), c = new Vector3(2, 2, 0), e = new Vector3(4, 0, 0);
 			Assert.Equal(new Vector3(2, 1, 0), TemporaryFlyingObject.BezierPos(s, c, e, 0.5f));
 			Assert.Equal(1f, TemporaryFlyingObject.BezierSingle(0, 2, 0, 0.5f));
-			float exact = TemporaryFlyingObject.blen(s, c, e);
+			float exact = TemporaryFlyingObject.BezierLength(s, c, e);
 			Assert.InRange(TemporaryFlyingObject.ApproxBezierLength(s, c, e, 50), exact - 0.01f, exact);
 			Assert.Equal(0f, TemporaryFlyingObject.ApproxBezierLength(s, c, e, 0));
 		}
