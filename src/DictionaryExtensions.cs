@@ -15,9 +15,8 @@ public static class DictionaryExtensions
 
         foreach (var keyValuePair in dictionary)
         {
-            ComponentContainer.SerializableInternalCC temp = keyValuePair.Value;
             result.Append(keyValuePair.Key).Append(": ");
-            result.Append(temp.serializableSaveState.IDComponent.SceneID);
+            result.Append(keyValuePair.Value.serializableSaveState.IDComponent.SceneID);
             result.Append("\n");
 
         }

@@ -18,6 +18,6 @@ public static class Timestamp
 	{
 		// Takes whole seconds, so any fractional part of a value from FromDate must be dropped
 		// before calling.
-		return new DateTime(secondsSinceVeryLongAgo * 10000000L);
+		return new DateTime(secondsSinceVeryLongAgo * TimeSpan.TicksPerSecond);
 	}
 }

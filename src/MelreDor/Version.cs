@@ -8,8 +8,7 @@ namespace MelreDor
         {
             get
             {
-                string version = History[History.Length - 1].ToString();
-                return version;
+                return History[History.Length - 1].ToString();
             }
         }
 

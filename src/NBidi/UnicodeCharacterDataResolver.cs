@@ -169,8 +169,7 @@ namespace NBidi
 					rd.ReadInt32();
 					for (int i = 0; i < bidCharType.Length; i ++) 
 					{
-						byte t = rd.ReadByte();
-						bidCharType[i] = (BidiCharacterType) t;
+						bidCharType[i] = (BidiCharacterType) rd.ReadByte();
 					}
 
 					// Reads various hash tables.
